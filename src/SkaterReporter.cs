@@ -1,0 +1,20 @@
+using UnityEngine;
+[System.Serializable]
+public class SkaterReporter : object
+{
+    
+    public   GameObject  watcher;
+    
+    /// <summary>
+    /// Forwards a report to the watcher object as a "ComputeReport" message, and does nothing when
+    /// no watcher is assigned.
+    /// </summary>
+    public   virtual   void  Send (   Report  report  )  
+    {
+        if( (UnityEngine.Object)watcher == (UnityEngine.Object)null ) { return; }
+        GOTools.Send( watcher, "ComputeReport", report );
+    }
+    
+    public   virtual   void  Main (   )  {}
+    
+}
