@@ -44,6 +44,7 @@ public class Coin : MonoBehaviour
         originalPosition = Vector3.zero;
         // The collider must be a trigger so the skater passes through it and OnTriggerEnter fires.
         collider.isTrigger = true;
+        colliderCache = collider as SphereCollider;
         transformCache = transform;
     }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class GOTools {
+public partial class GOTools {
 	
 	public static GameObject Show (GameObject gameObject)
 	{

@@ -51,7 +51,7 @@ public class  StageItem  : MonoBehaviour{
 				// the fade.
 				Dreamland.LockInteraction();
 				
-				SoundFX tapDreamSound  = SoundFX.Get("TapDream");
+				SoundItem tapDreamSound  = SoundFX.Get("TapDream");
 				tapDreamSound.PlayOneShot();
 				
 				cloudCookie.Emit(100);
@@ -62,12 +62,12 @@ public class  StageItem  : MonoBehaviour{
 				
 				break;
 			case StageState.LOCKED:
-				SoundFX lockedTapSound  = SoundFX.Get("Tap");
+				SoundItem lockedTapSound  = SoundFX.Get("Tap");
 				lockedTapSound.PlayOneShot();
 				
 				break;
 			case StageState.BLOCKED:
-				SoundFX blockedTapSound  = SoundFX.Get("Tap");
+				SoundItem blockedTapSound  = SoundFX.Get("Tap");
 				blockedTapSound.PlayOneShot();
 				
 				// A blocked stage sends the player to the shop instead of playing.
@@ -138,7 +138,7 @@ public class  StageItem  : MonoBehaviour{
 	public virtual IEnumerator  StartGame (){
 		Tracker.LogEvent("selectLevel", false, "id:" + index);
 		
-		SoundFX mainTheme  = SoundFX.Get("MainTheme");
+		SoundItem mainTheme  = SoundFX.Get("MainTheme");
 		Tween volumeTween  = Tweener.VolumeTo(mainTheme.source, 0, 0.5f, Curve.LINEAR);
 		volumeTween.Start();
 		// Waits part of the music fade before switching scenes, so the theme is already quieter.
