@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors, quaternions, colours, Mathf, Random and Ray (plain maths).
+// Stand-in for the Unity engine: vectors, quaternions, colours, Mathf, Random, Bounds and Ray (plain maths).
 using System;
 
 namespace UnityEngine
@@ -242,6 +242,20 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 		/// An int from min up to max excluded; min when max is not above it.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center, size;
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+		public Vector3 extents { get { return size / 2; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+		public bool Contains(Vector3 p)
+		{
+			Vector3 a = min, b = max;
+			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
+		}
 	}
 
 	public struct Ray
