@@ -76,10 +76,9 @@ public static class Program
 	/// <summary>Presses the mouse over the named object, holds it for the given time and releases it.</summary>
 	public static void Hold(string name, float seconds)
 	{
-		GameObject target = GameObject.Find(name);
-		if (target == null) throw new ArgumentException("no active object named " + name);
-		Vector3 position = ScreenPosition(target);
-		Drag(new List<Vector3> { position, position }, seconds);
+		List<Vector3> onScreen = Engine.SceneObjects.Where(o => o.name == name && o.activeInHierarchy).Select(ScreenPosition).Where(p => p != null).Select(p => p.Value).ToList();
+		if (onScreen.Count == 0) throw new ArgumentException("no active object named " + name + " on screen");
+		Drag(new List<Vector3> { onScreen[0], onScreen[0] }, seconds);
 	}
 
 	/// <summary>Presses at the first point, moves through the others over the given time, releases at the last.</summary>
@@ -99,8 +98,8 @@ public static class Program
 		Engine.Frame(FrameTime);
 	}
 
-	/// <summary>Where a camera that shows the object sees its collider (or its position), the UI camera first.</summary>
-	static Vector3 ScreenPosition(GameObject target)
+	/// <summary>Where a camera that shows the object sees its collider (or its position), the UI camera first; null when off screen.</summary>
+	static Vector3? ScreenPosition(GameObject target)
 	{
 		Vector3 world = target.collider != null ? target.collider.bounds.center : target.transform.position;
 		IEnumerable<Camera> cameras = Engine.SceneObjects.Where(o => o.activeInHierarchy && o.camera != null && o.camera.enabled)
@@ -110,7 +109,7 @@ public static class Program
 			Vector3 screen = camera.WorldToScreenPoint(world);
 			if (screen.x >= 0 && screen.x <= Screen.width && screen.y >= 0 && screen.y <= Screen.height) return new Vector3(screen.x, screen.y, 0);
 		}
-		throw new ArgumentException(target.name + " is not on screen");
+		return null;
 	}
 
 	/// <summary>The app goes to the background and comes back.</summary>

@@ -102,11 +102,14 @@ public static partial class Scenes
 		super.AddComponent<SuperTrickScreen>();
 		GTween("FailOverlay", ui, 0, 0, -14);
 
+		// The stage digits are made before the screen so they start before it hides itself.
+		GameObject stage = GTween("PauseScreenStage", null, 0, 0, 0).gameObject;
+		for (int i = 0; i < 4; i++) GDigit("StageChar" + i, stage, -60 + i * 40, 0);
 		GameObject pause = GNode("PauseScreen", ui, 0, 0, -15);
+		stage.transform.parent = pause.transform;
+		stage.transform.localPosition = new Vector3(0, 150, 0);
 		GTween("PauseScreenGlow", pause, 0, 0, 0);
 		GTween("PauseScreenTitle", pause, 0, 220, 0);
-		GameObject stage = GTween("PauseScreenStage", pause, 0, 150, 0).gameObject;
-		for (int i = 0; i < 4; i++) GDigit("StageChar" + i, stage, -60 + i * 40, 0);
 		GameObject menu = GTween("PauseScreenMenu", pause, 0, 0, -0.5f).gameObject;
 		GButton("BtnResume", menu, 0, 70, 0, 240, 60);
 		GButton("BtnRestart", menu, 0, -10, 0, 240, 60);
@@ -179,7 +182,7 @@ public static partial class Scenes
 		for (int i = 1; i <= 3; i++)
 		{
 			GTween("FinishBubble" + i, status, -200 + i * 100, 30, -0.1f);
-			GText("FinishScore" + i, status, -200 + i * 100, -20, -0.1f, "0").gameObject.AddComponent<TweenableGameObject>();
+			GText("FinishScore" + i, status, -200 + i * 100, -20, -0.1f, "").gameObject.AddComponent<TweenableGameObject>();
 			GNode("FinishExplosion" + i, status, -200 + i * 100, 30, 0).AddComponent<ParticleEmitter>();
 		}
 		status.AddComponent<FinishStatus>();
@@ -215,6 +218,8 @@ public static partial class Scenes
 		comingSoon.container = GTween("FinishComingSoonContainer", comingSoon.glow.gameObject, 0, 0, -0.2f);
 		comingSoon.btnOk = GButton("FinishComingSoonBtnOk", comingSoon.container.gameObject, 0, -150, -0.1f, 200, 70).AddComponent<Button>();
 
+		// Hidden until shown, so their buttons take no taps.
+		foreach (TweenableGameObject glow in new[] { unlockScreen.glow, newStages.glow, comingSoon.glow }) glow.gameObject.SetActiveRecursively(false);
 		screen.AddComponent<StageFinishScreen>();
 		return screen;
 	}

@@ -42,7 +42,7 @@ public static partial class Scenes
 		GameObject sound = GNode("SoundFX", null, 0, 0, 0);
 		sound.AddComponent<AudioListener>();
 		SoundItem[] playlist = new SoundItem[soundIds.Length];
-		for (int i = 0; i < playlist.Length; i++) playlist[i] = new SoundItem { id = soundIds[i] };
+		for (int i = 0; i < playlist.Length; i++) playlist[i] = new SoundItem { id = soundIds[i], audio = new AudioClip { name = soundIds[i] } };
 		sound.AddComponent<SoundFX>().playlist = playlist;
 
 		GameObject loading = GNode("Loading", null, 0, 3500, -15);
@@ -260,10 +260,10 @@ public static partial class Scenes
 
 	static GameObject BuildPurchasePanel()
 	{
-		GameObject panel = GNode("PurchasePanel", null, 0, 0, -8);
+		GameObject panel = GNode("PurchasePanel", null, 0, 0, -9);
 		GTween("PurchasePanelGlow", panel, 0, 0, 0.5f);
 		GameObject box = GTween("PurchasePanelContainer", panel, 0, 0, 0).gameObject;
-		GButton("PurchasePanelBtnClose", box, 250, 150, -0.5f, 80, 80);
+		GButton("PurchasePanelBtnClose", box, 300, 170, -0.5f, 80, 80);
 		GButton("PurchasePanelBtnBuy", box, 0, -120, -0.5f, 200, 80);
 		GText("PurchasePanelText", box, 0, 40, -0.1f, "Open every stage pack?");
 		GText("PurchasePanelConfirm", box, 0, 40, -0.1f, "Please wait...");

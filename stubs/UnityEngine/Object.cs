@@ -203,6 +203,8 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb.destroyed) continue;
 				MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, value != null);
+				// an argument that the one-parameter form cannot take goes to the form without one
+				if (m != null && value != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value) && !(value is IConvertible)) m = Engine.FindMethod(mb.GetType(), methodName, false);
 				if (m == null) continue;
 				got = true;
 				Engine.Call(mb, m, value, true);
