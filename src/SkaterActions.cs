@@ -429,8 +429,8 @@ public class SkaterActions : MonoBehaviour
 		if(combo.length == 3){
 			for(int i = 0; i < combo.length; i++){
 				Trick comboTrick = (Trick)combo[i];
-				int isRepeated = System.Array.IndexOf(cs, comboTrick);
-				int isRepeatedSame = System.Array.IndexOf(cc, comboTrick);
+				int isRepeated = System.Array.IndexOf(cs, comboTrick, 0, csi);
+				int isRepeatedSame = System.Array.IndexOf(cc, comboTrick, 0, cci);
 				
 				if(isRepeated >= 0 || i == 0) {
 					cs[csi] = comboTrick;

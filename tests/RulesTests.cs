@@ -19,14 +19,15 @@ public class Recorder : MonoBehaviour
 
 public class RulesTests
 {
-	/// <summary>An empty engine world, prefs cleared, no purchase flags, the shop products loaded.</summary>
+	/// <summary>An empty engine world, prefs cleared, no purchase flags or scene loaded, the shop products loaded.</summary>
 	internal static void Fresh()
 	{
 		Engine.Reset();
 		PurchaseSettings.unlockAllStages = PurchaseSettings.unblockAllStages = PurchaseSettings.doubleScore = false;
 		PurchaseSettings.autoSuperTrick = PurchaseSettings.removeAnimals = false;
 		Settings.unlockedStages = Settings.unblockedStages = 0;
-		AdMobPlugin.locked = false;
+		AdMobPlugin.locked = Dreamland.adMobShown = false;
+		Dreamland.sceneLoaded = null;
 		Purchase.Init();
 	}
 
@@ -171,28 +172,28 @@ public class RulesTests
 		Achievements achievements = StatsManager.achievements;
 		achievements.receiver = receiver.gameObject;
 
-		for (int i = 0; i < 14; i++) achievements.Increase("japan_air_15", 1.0f / 0.15f);
-		Assert.False(achievements.Get("japan_air_15").IsDone());
-		achievements.Increase("japan_air_15", 1.0f / 0.15f);
-		achievements.Increase("japan_air_15", 1.0f / 0.15f);
+		for (int i = 0; i < 499; i++) achievements.Increase("coins_500", 0.2f);
+		Assert.False(achievements.Get("coins_500").IsDone());
+		achievements.Increase("coins_500", 0.2f); // 500 float steps of 0.2 fall just short of 100
+		Assert.True(achievements.Get("coins_500").IsDone());
+		achievements.Increase("coins_500", 0.2f);
 		achievements.Done("visit_shop");
 		achievements.Done("visit_shop");
 		achievements.Increase("try_10_times", 30);
-		Assert.Equal(100, achievements.Get("japan_air_15").ratio);
-		Assert.Equal(new[] { "japan_air_15", "visit_shop" }, receiver.got);
+		Assert.Equal(100, achievements.Get("coins_500").ratio);
+		Assert.Equal(new[] { "coins_500", "visit_shop" }, receiver.got);
 		Assert.Equal(2, achievements.GetDoneLength());
 
 		StatsManager.SaveAchievements();
 		StatsManager.LoadAchievements();
 		Assert.NotSame(achievements, StatsManager.achievements);
-		Assert.Equal(new[] { 100f, 100f, 30f, 0f }, new[] { "japan_air_15", "visit_shop", "try_10_times", "combo_6" }.Select(id => StatsManager.achievements.Get(id).ratio));
+		Assert.Equal(new[] { 100f, 100f, 30f, 0f }, new[] { "coins_500", "visit_shop", "try_10_times", "combo_6" }.Select(id => StatsManager.achievements.Get(id).ratio));
 		Assert.True(StatsManager.achievements.Get("visit_shop").IsDone());
 	}
 
 	static ShopScreen BootShop()
 	{
 		Fresh();
-		Dreamland.sceneLoaded = null;
 		Scenes.RegisterAll();
 		Engine.Boot("Shop");
 		Program.Wait(0.5f);

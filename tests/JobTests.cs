@@ -1,0 +1,233 @@
+// One short test a job (DESIGN.md section 2): the game built by the start's own scene builders,
+// driven by the start's commands as a user types them, and read back from what the game computed.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+public class JobTests
+{
+	static StringWriter output;
+	static Dictionary<FieldInfo, object> firstStatics;
+
+	/// <summary>Keeps the game's statics as a new run of the program has them, before any test runs.</summary>
+	[ModuleInitializer]
+	internal static void KeepFirstStatics()
+	{
+		firstStatics = typeof(Game).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && !t.Name.StartsWith("<"))
+			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			.Where(f => !f.IsInitOnly && !f.IsLiteral).ToDictionary(f => f, f => f.GetValue(null));
+	}
+
+	/// <summary>A fresh engine world booted by the start, with the game's statics as at a new run.</summary>
+	static void Boot(bool credits = false)
+	{
+		foreach (KeyValuePair<FieldInfo, object> field in firstStatics) field.Key.SetValue(null, field.Value);
+		RulesTests.Fresh();
+		Intro.hasShowedCredits = !credits;
+		output = new StringWriter();
+		Console.SetOut(output);
+		Console.SetError(output);
+		Program.Start();
+		Program.Wait(credits ? 1 : 2);
+	}
+
+	/// <summary>Runs the commands and answers what `look` prints after them.</summary>
+	static string Do(params string[] commands)
+	{
+		foreach (string command in commands) Program.Run(command);
+		return Program.Look();
+	}
+
+	static bool Shows(string name)
+	{
+		return Engine.SceneObjects.Any(o => o.name == name && o.activeInHierarchy);
+	}
+
+	/// <summary>Boots, taps stage 1 and closes its tutorial panel: the stage runs.</summary>
+	static void StartStage1()
+	{
+		Boot();
+		Do("tap IntroPlay", "wait 2", "tap StageItem0", "wait 4");
+		Assert.True(Shows("TutorialPanelMessage"), output.ToString());
+		Do("tap TutorialPanelMessage", "wait 1");
+	}
+
+	[Fact]
+	public void Start_ShowsTheCreditsOnceThenTheHomeScreen()
+	{
+		Boot(credits: true);
+		Assert.Contains(Engine.SceneObjects, o => o.name.StartsWith("Credits"));
+		string home = Do("wait 16");
+		Assert.Contains("tappable: IntroPlay", home);
+		Assert.DoesNotContain(Engine.SceneObjects, o => o.name.StartsWith("Credits") && o.activeInHierarchy);
+		Assert.Equal(12, Dreamland.GetCurrentWorld().stages.Length);
+		Assert.Equal(5, Purchase.items.Length);
+		Assert.True(GameCenter.authenticated);
+		Assert.Contains("[NotificationPlugin] ScheduleNotification", output.ToString());
+	}
+
+	[Fact]
+	public void StageSelect_ShowsTheStagesInPagesAndReturnsHome()
+	{
+		Boot();
+		string select = Do("tap IntroPlay", "wait 2");
+		World world = Dreamland.GetCurrentWorld();
+		Assert.Equal(new[] { StageState.OPENED, StageState.LOCKED, StageState.BLOCKED }, new[] { world.stages[0].state, world.stages[1].state, world.stages[10].state });
+		Assert.Contains("StageItem9", select);
+		Assert.DoesNotContain("StageItem10", select);
+		Assert.Contains("MenuPageBulletNumber=\"2\"", select);
+		Assert.Contains("UnlockStarsNeeded=\"25\"", Do("drag 700,300 100,300 0.4", "wait 2"));
+		Assert.Contains("StageItem10", Program.Look());
+		Do("drag 100,300 700,300 0.4", "wait 2", "tap StageSelectBtnBack", "wait 2");
+		Assert.Equal("sky", ((Intro)GameObject.Find("Intro").GetComponent(typeof(Intro))).location);
+		Do("tap IntroPlay", "wait 2", "tap BtnShop", "wait 3");
+		Assert.Equal("Shop", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void PlayingStage1_HoldingSpeedsUpCollectsCoinsAndFinishes()
+	{
+		StartStage1();
+		Assert.Equal(GameState.RUNNING, Game.state);
+		Do("hold HitArea 2", "wait 0.1");
+		Assert.True(Game.skater.rigidbody.velocity.x > 1);
+		Assert.False(Game.skater.stats.speeding);
+		Do("hold HitArea 14", "wait 3");
+		Assert.Equal(GameState.FINISHED, Game.state);
+		Assert.True(Game.stage.stats.coins > 0);
+		Assert.True(Game.stage.stats.score >= Game.stage.stats.coins);
+	}
+
+	[Fact]
+	public void PlayingAStage_FallingIntoADeathZoneLosesAndRestarts()
+	{
+		StartStage1();
+		Game.skater.transform.position = new Vector3(Game.skater.transform.position.x, -1, 0);
+		Do("wait 0.5");
+		Assert.Equal(GameState.LOST, Game.state);
+		Do("wait 3");
+		Assert.Equal(GameState.RUNNING, Game.state);
+		Assert.Equal(0, Game.stage.stats.score);
+	}
+
+	[Fact]
+	public void Tricks_ASwipeScoresATrick()
+	{
+		StartStage1();
+		Do("hold HitArea 3", "wait 1.5", "drag 480,200 480,500 0.15", "wait 2");
+		Assert.True(Game.stage.stats.tricks > 0);
+		Assert.Equal(GameState.RUNNING, Game.state);
+	}
+
+	[Fact]
+	public void Pause_PausesAndResumes_AlsoFromTheBackground()
+	{
+		StartStage1();
+		Do("tap BtnPause", "wait 0.5");
+		Assert.True(Game.paused);
+		Assert.Equal(0, Time.timeScale);
+		Do("tap BtnResume", "wait 1");
+		Assert.False(Game.paused);
+		Do("background", "wait 0.5");
+		Assert.True(Game.paused);
+		Do("tap BtnLevelSelect", "wait 3");
+		Assert.Equal("Intro", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Finish_SavesTheScoreOpensTheNextStageAndNextPlaysIt()
+	{
+		StartStage1();
+		string finish = Do("hold HitArea 16", "wait 5");
+		Assert.Contains("FinishBtnNext", finish);
+		World world = Dreamland.GetCurrentWorld();
+		Assert.True(world.stages[0].stats.highScores.Get("score").value > 0);
+		Assert.Equal(StageState.OPENED, world.stages[1].state);
+		Assert.True(world.stages[0].GetHighScorePerformance() >= 1);
+		Do("tap FinishBtnNext", "wait 5");
+		Assert.Contains("[AdMobPlugin] Show", output.ToString());
+		Assert.Equal(1, Game.stage.index);
+		Assert.Equal(GameState.RUNNING, Game.state);
+	}
+
+	[Fact]
+	public void Achievements_ScreenShowsTheShelvesAndADetailsPopup()
+	{
+		Boot();
+		string screen = Do("tap IntroBtnAchievements", "wait 3");
+		Assert.Equal("Achievements", Application.loadedLevelName);
+		Assert.True(StatsManager.achievements.Get("visit_achievements").IsDone());
+		Assert.Contains("AchievementPlate1Button", screen);
+		Assert.Contains("Title=", Do("tap AchievementPlate1Button", "wait 1"));
+		Assert.DoesNotContain("Title=", Do("tap BtnClose", "wait 1"));
+		Do("tap BtnBack", "wait 3");
+		Assert.Equal("Intro", Application.loadedLevelName);
+		Do("background");
+		Assert.Contains("visit_achievements|100", PlayerPrefs.GetString(StatsManager.achievements.GetKey()));
+	}
+
+	[Fact]
+	public void Shop_AnUnpaidBuyFailsAndATestPaidBuySellsTheItem()
+	{
+		Boot();
+		string shop = Do("tap IntroBtnShop", "wait 3");
+		Assert.Contains("ProductTitle=\"Mega Dreams\"", shop);
+		Assert.Contains("PopupBtnTryAgain", Do("tap BtnBuy", "wait 1"));
+		Assert.False(Purchase.IsSold("World1"));
+		Do("tap PopupBtnClose", "wait 1");
+		StorePlugin.PayNextPurchaseForTest();
+		Do("tap BtnBuy", "wait 1");
+		Assert.True(Purchase.IsSold("World1"));
+		Assert.True(PurchaseSettings.unblockAllStages);
+		Assert.True(AdMobPlugin.locked);
+	}
+
+	[Fact]
+	public void BobsHomeSponsorAndScores_OpenAndReturn()
+	{
+		Boot();
+		Do("tap IntroBtnMeet", "wait 3");
+		Assert.Equal("BobsHome", Application.loadedLevelName);
+		Do("tap BtnBack", "wait 3", "tap IntroBtnScores", "wait 1");
+		Assert.Equal("Intro", Application.loadedLevelName);
+		Assert.Contains("[GameCenter] ShowLeaderboards", output.ToString());
+		Boot(credits: true);
+		Do("tap IntroBtnTV", "wait 1");
+		Assert.Contains("[NetLink] OpenURLInWebView", output.ToString());
+	}
+
+	[Fact]
+	public void Alerts_TheFifthLossSuggestsTheShopAndYesOpensIt()
+	{
+		StartStage1();
+		for (int i = 0; i < 5; i++)
+		{
+			Game.skater.transform.position = new Vector3(Game.skater.transform.position.x, -1, 0);
+			Do("wait 3");
+		}
+		Assert.NotNull(AlertPlugin.open);
+		Do("alert 0", "wait 4");
+		Assert.Equal("Shop", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Sound_MuteLastsIntoTheNextSceneAndSlowMotionLowersThePitch()
+	{
+		Boot();
+		SoundFX.TurnOff();
+		Assert.True(SoundFX.IsMute());
+		Do("tap IntroBtnMeet", "wait 3");
+		Assert.Equal(0, AudioListener.volume);
+		SoundFX.TurnOn();
+		Do("wait 2");
+		Assert.Equal(1, AudioListener.volume);
+		StartStage1();
+		Game.skater.StartCoroutine(Game.skater.StartSuperTrickTime());
+		Assert.Equal(0.5f, SoundFX.instance.GetPitch());
+	}
+}
