@@ -40,6 +40,7 @@ public static partial class Scenes
 		game.AddComponent<Game>();
 
 		GameObject cam = GNode("MainCamera", game, 0, 10, -50);
+		cam.tag = "MainCamera";
 		MainCamera mainCamera = cam.AddComponent<MainCamera>();
 		mainCamera.cameraMain = GCamera(cam, 8);
 		mainCamera.cameraBG = GCamera(GNode("CameraBG", cam, 0, 0, 0), 5);

@@ -150,14 +150,18 @@ namespace UnityEngine
 				}
 		}
 
+		// Visible while enabled on an active object and, in a scene whose world a main camera films,
+		// on that camera's screen (a quarter screen of margin).
 		static void UpdateVisibility()
 		{
+			Camera main = Camera.main;
 			foreach (GameObject go in scene.ToArray())
 				foreach (Component c in go.components.ToArray())
 				{
 					Renderer r = c as Renderer;
 					if (r == null || r.destroyed) continue;
-					bool visible = r.enabled && go.active;
+					Vector3 seen = main != null ? main.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+					bool visible = r.enabled && go.active && Mathf.Abs(seen.x / Screen.width - 0.5f) < 0.75f && Mathf.Abs(seen.y / Screen.height - 0.5f) < 0.75f;
 					if (visible == r.wasVisible) continue;
 					r.wasVisible = visible;
 					go.Deliver(visible ? "OnBecameVisible" : "OnBecameInvisible", null, true);
