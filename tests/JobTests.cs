@@ -116,12 +116,23 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Tricks_ASwipeScoresATrick()
+	public void Tricks_ASwipeScoresATrick_AndAVDrawnOnTheQuarterPipeAJapanAir()
 	{
 		StartStage1();
 		Do("hold HitArea 3", "wait 1.5", "drag 480,200 480,500 0.15", "wait 2");
 		Assert.True(Game.stage.stats.tricks > 0);
 		Assert.Equal(GameState.RUNNING, Game.state);
+		// stage 2 ends on a quarter pipe: held speed takes the skater up it into slow motion
+		Dreamland.selectedStage = 1;
+		Dreamland.StartGame();
+		Do("wait 5", "tap TutorialPanelMessage", "wait 1");
+		Engine.SetMouse(new Vector3(480, 320, 0), true, false);
+		for (int frame = 0; frame < 1800 && !Game.skater.stats.superTrickTimeEnabled; frame++) Engine.Frame(Program.FrameTime);
+		Engine.SetMouse(new Vector3(480, 320, 0), false, true);
+		Assert.Equal(0.2f, Time.timeScale);
+		Do("wait 0.1", "drag 400,450 480,250 560,450 0.5", "wait 0.2");
+		Assert.Equal("v", DollarHandler.lastResult.Name);
+		Assert.Equal(1, Game.stage.stats.superTricks);
 	}
 
 	[Fact]
@@ -202,9 +213,16 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Alerts_TheFifthLossSuggestsTheShopAndYesOpensIt()
+	public void Alerts_RateTheAppOnTheFifthWinOnIOS_TheFifthLossSuggestsTheShopAndYesOpensIt()
 	{
 		StartStage1();
+		Settings.platform = Platform.IPHONE;
+		Dreamland.session.numWins = 4;
+		Do("hold HitArea 16", "wait 5");
+		Assert.StartsWith("Rate this Game!", AlertPlugin.open);
+		Do("alert 0");
+		Assert.Equal(1, PlayerPrefs.GetInt("hasRatedTheApp"));
+		Do("tap FinishBtnRetry", "wait 3");
 		for (int i = 0; i < 5; i++)
 		{
 			Game.skater.transform.position = new Vector3(Game.skater.transform.position.x, -1, 0);
