@@ -19,6 +19,8 @@ public static class Program
 		{
 			if (!Run(line)) break;
 		}
+		// the engine's player writes the prefs when the app quits
+		PlayerPrefs.Save();
 		return 0;
 	}
 

@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 		public static void RegisterPrefab(string resourcePath, Func<GameObject> build) { prefabBuilders[resourcePath] = build; prefabs.Remove(resourcePath); }
 		public static void Boot(string sceneName) { LoadNow(sceneName, false); }
-		public static void LoadPrefs(string path) { PlayerPrefs.Read(path); }
+		public static void LoadPrefs(string path) { prefsFile = path; PlayerPrefs.Read(path); }
 
 		public static void SetMouse(Vector3 screenPosition, bool down, bool up)
 		{
