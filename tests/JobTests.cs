@@ -248,4 +248,20 @@ public class JobTests
 		Game.skater.StartCoroutine(Game.skater.StartSuperTrickTime());
 		Assert.Equal(0.5f, SoundFX.instance.GetPitch());
 	}
+
+	[Fact]
+	public void HelperClasses_AppLoadsALevelAndCallsBackOnce()
+	{
+		Boot();
+		App.Init();
+		Recorder recorder = App.@object.AddComponent<Recorder>();
+		App.instance.receiver = App.@object;
+		App.instance.onLoadComplete = "OnDone";
+		App.instance.Load("BobsHome");
+		Do("wait 0.1");
+		App.instance.Load("Intro");
+		Do("wait 0.1");
+		Assert.Equal("Intro", Application.loadedLevelName);
+		Assert.Equal(new[] { "done" }, recorder.got);
+	}
 }
