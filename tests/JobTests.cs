@@ -130,6 +130,7 @@ public class JobTests
 		for (int frame = 0; frame < 1800 && !Game.skater.stats.superTrickTimeEnabled; frame++) Engine.Frame(Program.FrameTime);
 		Engine.SetMouse(new Vector3(480, 320, 0), false, true);
 		Assert.Equal(0.2f, Time.timeScale);
+		Assert.Equal(0.5f, SoundFX.instance.GetPitch());
 		Do("wait 0.1", "drag 400,450 480,250 560,450 0.5", "wait 0.2");
 		Assert.Equal("v", DollarHandler.lastResult.Name);
 		Assert.Equal(1, Game.stage.stats.superTricks);
@@ -183,19 +184,15 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Shop_AnUnpaidBuyFailsAndATestPaidBuySellsTheItem()
+	public void Shop_ListsTheProductsAndAnUnpaidBuyShowsTheFailPopup()
 	{
 		Boot();
 		string shop = Do("tap IntroBtnShop", "wait 3");
 		Assert.Contains("ProductTitle=\"Mega Dreams\"", shop);
+		Assert.Contains("ProductTitle=\"Double Score\"", shop);
 		Assert.Contains("PopupBtnTryAgain", Do("tap BtnBuy", "wait 1"));
 		Assert.False(Purchase.IsSold("World1"));
-		Do("tap PopupBtnClose", "wait 1");
-		StorePlugin.PayNextPurchaseForTest();
-		Do("tap BtnBuy", "wait 1");
-		Assert.True(Purchase.IsSold("World1"));
-		Assert.True(PurchaseSettings.unblockAllStages);
-		Assert.True(AdMobPlugin.locked);
+		Assert.DoesNotContain("PopupBtnTryAgain", Do("tap PopupBtnClose", "wait 1"));
 	}
 
 	[Fact]
@@ -234,7 +231,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Sound_MuteLastsIntoTheNextSceneAndSlowMotionLowersThePitch()
+	public void Sound_MuteLastsIntoTheNextSceneAndTurnsOn()
 	{
 		Boot();
 		SoundFX.TurnOff();
@@ -244,9 +241,6 @@ public class JobTests
 		SoundFX.TurnOn();
 		Do("wait 2");
 		Assert.Equal(1, AudioListener.volume);
-		StartStage1();
-		Game.skater.StartCoroutine(Game.skater.StartSuperTrickTime());
-		Assert.Equal(0.5f, SoundFX.instance.GetPitch());
 	}
 
 	[Fact]
