@@ -55,7 +55,6 @@ namespace UnityEngine
 		Material shared;
 		bool own;
 
-		public Material sharedMaterial { get { return shared; } set { shared = value; own = false; } }
 		// The first read makes this renderer's own copy, as in the engine.
 		public Material material
 		{
@@ -137,8 +136,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public float characterSize = 1;
-		public int fontSize;
 		public TextAlignment alignment;
 		public TextAnchor anchor;
 	}
@@ -163,13 +160,12 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool enabled = true, emit = true;
-		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3, maxEnergy = 3, minEmission = 50, maxEmission = 50;
+		public float minEmission = 50, maxEmission = 50;
 		public Vector3 worldVelocity, localVelocity, rndVelocity;
 		public int emitted;
 
 		public void Emit() { emitted += (int)Random.Range(minEmission, maxEmission); }
 		public void Emit(int count) { emitted += count; }
-		public void ClearParticles() { }
 	}
 
 	public class ParticleAnimator : Component
@@ -187,7 +183,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, playOnAwake = true, mute;
+		public bool loop, mute;
 		public bool isPlaying { get; private set; }
 		public List<string> played = new List<string>();
 
@@ -211,7 +207,6 @@ namespace UnityEngine
 		public bool isDone { get { return true; } }
 		public string error { get { return "no network"; } }
 		public string text { get { return ""; } }
-		public byte[] bytes { get { return new byte[0]; } }
 		public Texture2D texture { get { return null; } }
 		public float progress { get { return 1; } }
 

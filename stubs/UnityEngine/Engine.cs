@@ -63,11 +63,9 @@ namespace UnityEngine
 		public static void Frame(float dt)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = dt;
 			Time.realtimeSinceStartup += dt;
 			float scaled = dt * Time.timeScale;
 			Time.time += scaled;
-			Time.timeSinceLevelLoad += scaled;
 			Input.NextFrame();
 			RunStarts();
 			fixedAccumulator += scaled;
@@ -79,7 +77,6 @@ namespace UnityEngine
 				Physics.Simulate(Time.fixedDeltaTime);
 			}
 			Time.deltaTime = scaled;
-			Time.smoothDeltaTime = Time.frameCount == 1 ? scaled : Time.smoothDeltaTime * 0.8f + scaled * 0.2f;
 			RunStarts();
 			CallAll("Update");
 			RunCoroutines();
@@ -212,7 +209,6 @@ namespace UnityEngine
 				foreach (GameObject go in scene.ToArray())
 					if (!go.destroyed && !go.transform.root.gameObject.keep) DestroyNow(go);
 				Application.loadedLevelName = name;
-				Time.timeSinceLevelLoad = 0;
 			}
 			int first = serial;
 			building = true;
@@ -523,7 +519,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float until;

@@ -70,7 +70,6 @@ namespace UnityEngine
 			else change += f;
 		}
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * f, mode); }
 		/// Torque turns the body as if its inertia were its mass around every axis.
 		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force)
 		{

@@ -9,13 +9,13 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime, smoothDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+		public static float time, deltaTime, realtimeSinceStartup;
 		public static float timeScale = 1, fixedDeltaTime = 0.02f;
 		public static int frameCount;
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledDeltaTime = smoothDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0;
+			time = deltaTime = realtimeSinceStartup = 0;
 			timeScale = 1;
 			fixedDeltaTime = 0.02f;
 			frameCount = 0;
@@ -25,22 +25,18 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Vector3 nextPosition;
-		internal static bool nextDown, nextUp, held, down, up;
+		internal static bool nextDown, nextUp, down, up;
 		public static Vector3 mousePosition { get; private set; }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 
 		// The state the start set with Engine.SetMouse becomes this frame's; a down and up in one frame is a tap.
 		internal static void NextFrame()
 		{
-			if (up) held = false;
 			mousePosition = nextPosition;
 			down = nextDown;
 			up = nextUp;
-			if (down) held = true;
-			else if (up) held = false;
 			nextDown = nextUp = false;
 		}
 
@@ -48,7 +44,7 @@ namespace UnityEngine
 		{
 			nextPosition = Vector3.zero;
 			mousePosition = Vector3.zero;
-			nextDown = nextUp = held = down = up = false;
+			nextDown = nextUp = down = up = false;
 		}
 	}
 
@@ -141,27 +137,20 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 
-		// One line a key: key, type (i, f or s) and value, tab-separated, with \ \t and newlines escaped.
+		// One line a key: key, type (i or s) and value, tab-separated, with \ \t and newlines escaped.
 		public static void Save()
 		{
 			if (string.IsNullOrEmpty(Engine.prefsFile)) return;
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> p in values)
 			{
-				string type = p.Value is int ? "i" : p.Value is float ? "f" : "s";
-				string value = p.Value is float ? ((float)p.Value).ToString("R", System.Globalization.CultureInfo.InvariantCulture) : p.Value.ToString();
-				lines.Add(Escape(p.Key) + "\t" + type + "\t" + Escape(value));
+				lines.Add(Escape(p.Key) + "\t" + (p.Value is int ? "i" : "s") + "\t" + Escape(p.Value.ToString()));
 			}
 			File.WriteAllLines(Engine.prefsFile, lines);
 		}
@@ -175,7 +164,6 @@ namespace UnityEngine
 				if (parts.Length != 3) continue;
 				string key = Unescape(parts[0]), value = Unescape(parts[2]);
 				if (parts[1] == "i") values[key] = int.Parse(value);
-				else if (parts[1] == "f") values[key] = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 				else values[key] = value;
 			}
 		}
@@ -197,7 +185,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 }
