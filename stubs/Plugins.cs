@@ -155,12 +155,9 @@ public static class SystemUtils
 
 public static class NotificationPlugin
 {
-	public static List<string> scheduled = new List<string>();
-
 	public static void ScheduleNotification(string message, int seconds)
 	{
 		PluginAnswers.Say("NotificationPlugin", "ScheduleNotification in " + seconds + " s: " + message);
-		scheduled.Add(message);
 	}
 }
 
