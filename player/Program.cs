@@ -137,7 +137,7 @@ public static class Program
 		string text = "scene: " + Application.loadedLevelName + "  state: " + Game.state + (Game.paused ? " (paused)" : "");
 		if (Game.stage != null && Game.state != GameState.SLEEPING) text += "  stage: " + (Game.stage.index + 1) + "  score: " + Game.stage.stats.score;
 		text += "\ntappable: " + string.Join(", ", active.Where(o => o.layer == 9 && o.collider != null && o.collider.enabled && ScreenPosition(o) != null).Select(o => o.name).Distinct());
-		IEnumerable<string> texts = active.Where(o => o.renderer != null && o.renderer.enabled).Select(o => o.GetComponent<TextMesh>()).Where(t => t != null && !string.IsNullOrEmpty(t.text)).Select(t => t.name + "=\"" + t.text.Replace("\n", " ") + "\"")
+		IEnumerable<string> texts = active.Where(o => o.renderer != null && o.renderer.enabled && ScreenPosition(o) != null).Select(o => o.GetComponent<TextMesh>()).Where(t => t != null && !string.IsNullOrEmpty(t.text)).Select(t => t.name + "=\"" + t.text.Replace("\n", " ") + "\"")
 			.Concat(active.Select(o => o.guiText).Where(t => t != null && t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.name + "=\"" + t.text.Replace("\n", " ") + "\""));
 		return text + "\ntexts: " + string.Join(", ", texts) + "\n";
 	}

@@ -189,7 +189,6 @@ public class JobTests
 		Boot();
 		string shop = Do("tap IntroBtnShop", "wait 3");
 		Assert.Contains("ProductTitle=\"Mega Dreams\"", shop);
-		Assert.Contains("ProductTitle=\"Double Score\"", shop);
 		Assert.Contains("PopupBtnTryAgain", Do("tap BtnBuy", "wait 1"));
 		Assert.False(Purchase.IsSold("World1"));
 		Assert.DoesNotContain("PopupBtnTryAgain", Do("tap PopupBtnClose", "wait 1"));
