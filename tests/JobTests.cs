@@ -48,6 +48,12 @@ public class JobTests
 		return Engine.SceneObjects.Any(o => o.name == name && o.activeInHierarchy);
 	}
 
+	/// <summary>Drops the skater below the track, where the game counts a fall.</summary>
+	static void Fall()
+	{
+		Game.skater.transform.position = new Vector3(Game.skater.transform.position.x, -1, 0);
+	}
+
 	/// <summary>Boots, taps stage 1 and closes its tutorial panel: the stage runs.</summary>
 	static void StartStage1()
 	{
@@ -104,10 +110,10 @@ public class JobTests
 	}
 
 	[Fact]
-	public void PlayingAStage_FallingIntoADeathZoneLosesAndRestarts()
+	public void PlayingAStage_FallingBelowTheTrackLosesAndRestarts()
 	{
 		StartStage1();
-		Game.skater.transform.position = new Vector3(Game.skater.transform.position.x, -1, 0);
+		Fall();
 		Do("wait 0.5");
 		Assert.Equal(GameState.LOST, Game.state);
 		Do("wait 3");
@@ -221,7 +227,7 @@ public class JobTests
 		Do("tap FinishBtnRetry", "wait 3");
 		for (int i = 0; i < 5; i++)
 		{
-			Game.skater.transform.position = new Vector3(Game.skater.transform.position.x, -1, 0);
+			Fall();
 			Do("wait 3");
 		}
 		Assert.NotNull(AlertPlugin.open);
