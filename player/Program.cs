@@ -19,9 +19,15 @@ public static class Program
 		{
 			if (!Run(line)) break;
 		}
-		// the engine's player writes the prefs when the app quits
-		PlayerPrefs.Save();
+		Quit();
 		return 0;
+	}
+
+	/// <summary>What the engine's player does when the app quits: sends OnApplicationQuit, then writes the prefs.</summary>
+	public static void Quit()
+	{
+		Broadcast("OnApplicationQuit", null);
+		PlayerPrefs.Save();
 	}
 
 	/// <summary>Registers the scenes and prefabs and boots the Intro scene.</summary>
@@ -125,7 +131,7 @@ public static class Program
 		Engine.Frame(FrameTime);
 	}
 
-	static void Broadcast(string message, bool value)
+	static void Broadcast(string message, object value)
 	{
 		foreach (GameObject o in Engine.SceneObjects.Where(o => o.activeInHierarchy).ToList()) o.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 	}

@@ -185,7 +185,7 @@ public class JobTests
 		Assert.DoesNotContain("Title=", Do("tap BtnClose", "wait 1"));
 		Do("tap BtnBack", "wait 3");
 		Assert.Equal("Intro", Application.loadedLevelName);
-		Do("background");
+		Program.Quit();
 		Assert.Contains("visit_achievements|100", PlayerPrefs.GetString(StatsManager.achievements.GetKey()));
 	}
 
