@@ -177,7 +177,9 @@ public static partial class Scenes
 		score.AddComponent<SpinScore>();
 
 		GameObject status = GNode("FinishStatus", screen, 0, 0, -0.2f);
-		GTween("FinishStatusTitle", status, 0, 190, 0);
+		// one blank placeholder title a star count, as the scene file's TextureSwitcher holds
+		TextureSwitcher title = GTween("FinishStatusTitle", status, 0, 190, 0).gameObject.AddComponent<TextureSwitcher>();
+		title.textures = new Texture[] { new Texture { name = "FinishStatusTitle1Star" }, new Texture { name = "FinishStatusTitle2Stars" }, new Texture { name = "FinishStatusTitle3Stars" } };
 		GTween("FinishCircles", status, 0, 30, 0);
 		GNode("FinishCloudCookie", status, 0, 0, 0).AddComponent<ParticleEmitter>();
 		for (int i = 1; i <= 3; i++)

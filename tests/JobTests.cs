@@ -167,6 +167,8 @@ public class JobTests
 		Assert.True(world.stages[0].stats.highScores.Get("score").value > 0);
 		Assert.Equal(StageState.OPENED, world.stages[1].state);
 		Assert.True(world.stages[0].GetHighScorePerformance() >= 1);
+		Assert.Equal(3, Game.stage.GetPerformance());
+		Assert.Equal("FinishStatusTitle3Stars", GameObject.Find("FinishStatusTitle").renderer.material.mainTexture?.name);
 		Do("tap FinishBtnNext", "wait 5");
 		Assert.Contains("[AdMobPlugin] Show", output.ToString());
 		Assert.Equal(1, Game.stage.index);
