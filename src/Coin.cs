@@ -19,6 +19,7 @@ public class Coin : MonoBehaviour
     private Transform transformCache;
     private Transform imageTransformCache;
     private SphereCollider colliderCache;
+    private float originalRadius;
 
     private float followTime;
     private Vector3 followStartPosition;
@@ -45,6 +46,7 @@ public class Coin : MonoBehaviour
         // The collider must be a trigger so the skater passes through it and OnTriggerEnter fires.
         collider.isTrigger = true;
         colliderCache = collider as SphereCollider;
+        originalRadius = colliderCache.radius;
         transformCache = transform;
     }
 
@@ -158,6 +160,7 @@ public class Coin : MonoBehaviour
     {
         if (following) return;
 
+        originalPosition = transformCache.position;
         following = true;
         enabled = true;
         colliderCache.radius = 0.2f;
@@ -172,6 +175,23 @@ public class Coin : MonoBehaviour
         timeStart = Time.time;
 
         trail.enabled = true;
+    }
+
+    /// <summary>
+    /// Runs on the track-wide Reset broadcast, so a coin taken before a restart is back where the
+    /// track placed it.
+    /// </summary>
+    public virtual void Reset()
+    {
+        if (!following) return;
+
+        following = got = false;
+        transformCache.position = originalPosition;
+        GOTools.Show(image);
+        colliderCache.radius = originalRadius;
+        colliderCache.enabled = true;
+        trail.enabled = false;
+        accelerationX = accelerationY = 0;
     }
 
     public virtual IEnumerator Catch()

@@ -110,15 +110,20 @@ public class JobTests
 	}
 
 	[Fact]
-	public void PlayingAStage_FallingBelowTheTrackLosesAndRestarts()
+	public void PlayingAStage_FallingBelowTheTrackLosesAndRestartsWithItsCoinsBack()
 	{
 		StartStage1();
+		Do("hold HitArea 4");
+		int coins = Game.stage.stats.coins;
+		Assert.True(coins > 0);
 		Fall();
 		Do("wait 0.5");
 		Assert.Equal(GameState.LOST, Game.state);
 		Do("wait 3");
 		Assert.Equal(GameState.RUNNING, Game.state);
 		Assert.Equal(0, Game.stage.stats.score);
+		Do("hold HitArea 4");
+		Assert.Equal(coins, Game.stage.stats.coins);
 	}
 
 	[Fact]
