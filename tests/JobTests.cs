@@ -54,12 +54,14 @@ public class JobTests
 		Game.skater.transform.position = new Vector3(Game.skater.transform.position.x, -1, 0);
 	}
 
-	/// <summary>Boots, taps stage 1 and closes its tutorial panel: the stage runs.</summary>
+	/// <summary>Boots, taps stage 1, where the open tutorial panel holds the skater, and closes the panel: the stage runs.</summary>
 	static void StartStage1()
 	{
 		Boot();
 		Do("tap IntroPlay", "wait 2", "tap StageItem0", "wait 4");
 		Assert.True(Shows("TutorialPanelMessage"), output.ToString());
+		Do("drag 50,50 50,50 1");
+		Assert.Equal(Game.skater.startPoint, Game.skater.transform.position);
 		Do("tap TutorialPanelMessage", "wait 1");
 	}
 

@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<KeyValuePair<string, AsyncOperation>> loads = new List<KeyValuePair<string, AsyncOperation>>();
-		static int prefabDepth, serial;
+		static int prefabDepth, serial, waitsSet;
 		static float fixedAccumulator;
 
 		public static RuntimePlatform platform = RuntimePlatform.IPhonePlayer;
@@ -448,7 +448,8 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
 				c.wait = y;
-				if (y is WaitForSeconds) c.until = Time.time + ((WaitForSeconds)y).seconds;
+				c.until = Time.time + (y is WaitForSeconds ? ((WaitForSeconds)y).seconds : 0);
+				c.order = ++waitsSet;
 				return;
 			}
 		}
@@ -480,11 +481,13 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines) if (c.owner.gameObject == go) c.done = true;
 		}
 
+		// Waits that fall due in the same frame resume by due time, then in the order they were set.
 		static void RunCoroutines()
 		{
-			for (int i = 0; i < coroutines.Count; i++)
+			List<Coroutine> due = new List<Coroutine>(coroutines);
+			due.Sort((a, b) => a.until != b.until ? a.until.CompareTo(b.until) : a.order.CompareTo(b.order));
+			foreach (Coroutine c in due)
 			{
-				Coroutine c = coroutines[i];
 				if (c.done) continue;
 				if (!Alive(c)) { c.done = true; continue; }
 				if (c.frame < Time.frameCount && Ready(c)) Step(c);
@@ -523,7 +526,7 @@ namespace UnityEngine
 		internal object wait;
 		internal float until;
 		internal bool done;
-		internal int frame;
+		internal int frame, order;
 	}
 
 	public class AsyncOperation : YieldInstruction
