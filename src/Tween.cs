@@ -105,8 +105,8 @@ public class Tween {
 	}
 
 	private bool IsDead(){
-		// a destroyed target compares equal to null; a null target (the audio listener's volume) never dies
-		return !ReferenceEquals(target, null) && target == null;
+		// a destroyed target compares equal to null, and a missing one (a sound that never played has no source) is dead too
+		return target == null;
 	}
 
 	private void Send(string message){

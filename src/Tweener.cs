@@ -52,10 +52,10 @@ public class Tweener {
 	}
 
 	/// <summary>
-	/// The listener's volume is global, so the tween has no target that can die.
+	/// The listener's volume is global; the tween ends only if the listener is destroyed.
 	/// </summary>
 	public static Tween VolumeTo(AudioListener listener, float to, float time, Curve curve){
-		return new Tween(null, new Vector3(to, 0, 0), time, curve,
+		return new Tween(listener, new Vector3(to, 0, 0), time, curve,
 			delegate(){ return new Vector3(AudioListener.volume, 0, 0); },
 			delegate(Vector3 v){ AudioListener.volume = v.x; });
 	}

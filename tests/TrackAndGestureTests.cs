@@ -158,6 +158,8 @@ public class TrackAndGestureTests
 		Tweener.MoveY(real.transform, 8, 0.5f, Curve.EXPO_OUT).SetCallback(real.gameObject, null, null, "OnDone").Start(true);
 		Tween paused = Tweener.ScaleTo(scaled.transform, new Vector3(3, 3, 3), 0.5f, Curve.LINEAR).SetCallback(scaled.gameObject, null, null, "OnDone");
 		paused.Start();
+		// a sound that never played has no source: its fade does nothing
+		Tweener.VolumeTo((AudioSource)null, 0, 0.5f, Curve.LINEAR).Start();
 		Program.Wait(1);
 		Assert.Equal(8, real.transform.localPosition.y);
 		Assert.Equal(new[] { "done" }, real.got);
