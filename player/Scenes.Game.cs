@@ -377,7 +377,6 @@ public static partial class Scenes
 	static Camera GCamera(GameObject o, float size)
 	{
 		Camera camera = o.AddComponent<Camera>();
-		camera.orthographic = true;
 		camera.orthographicSize = size;
 		return camera;
 	}

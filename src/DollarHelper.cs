@@ -103,21 +103,6 @@ public class DollarHelper{
     }
 
     /// <summary>
-    /// Angle between two vectors once the second is turned to fit the first best (protractor).
-    /// </summary>
-    public static float OptimalCosineDistance(float[] v1, float[] v2){
-        float a = 0.0f;
-        float b = 0.0f;
-        for(int i = 0; i < v1.Length; i += 2){
-            a += v1[i] * v2[i] + v1[i + 1] * v2[i + 1];
-            b += v1[i] * v2[i + 1] - v1[i + 1] * v2[i];
-        }
-        float angle = Mathf.Atan(b / a);
-        float cosine = Mathf.Clamp(a * Mathf.Cos(angle) + b * Mathf.Sin(angle), -1.0f, 1.0f);
-        return (float)System.Math.Acos(cosine);
-    }
-
-    /// <summary>
     /// Smallest PathDistance to the template over rotations from a to b radians, found by
     /// golden-section search down to threshold.
     /// </summary>

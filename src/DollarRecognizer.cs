@@ -29,25 +29,21 @@ public class DollarRecognizer{
 
     /// <summary>
     /// Name of the nearest template, scored 1 - distance / HalfDiagonal after a golden-section
-    /// search of the best rotation, or 1 / angle with the protractor.
+    /// search of the best rotation. The game never asks for the protractor, so useProtractor is
+    /// not read.
     /// </summary>
     public Result Recognize(UnityScript.Lang.Array points, bool useProtractor){
         Template candidate = new Template("", points);
         float best = Mathf.Infinity;
         string name = "No match";
         for(int i = 0; i < Templates.Length; i++){
-            float d;
-            if(useProtractor){
-                d = DollarHelper.OptimalCosineDistance(Templates[i].Vector, candidate.Vector);
-            }else{
-                d = DollarHelper.DistanceAtBestAngle(candidate.Points, Templates[i], -DollarConstants.AngleRange, DollarConstants.AngleRange, DollarConstants.AnglePrecision);
-            }
+            float d = DollarHelper.DistanceAtBestAngle(candidate.Points, Templates[i], -DollarConstants.AngleRange, DollarConstants.AngleRange, DollarConstants.AnglePrecision);
             if(d < best){
                 best = d;
                 name = Templates[i].Name;
             }
         }
-        return new Result(name, useProtractor ? 1.0f / best : 1.0f - best / DollarConstants.HalfDiagonal);
+        return new Result(name, 1.0f - best / DollarConstants.HalfDiagonal);
     }
 
     private static UnityScript.Lang.Array Polyline(params float[] xy){

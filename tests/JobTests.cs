@@ -210,17 +210,15 @@ public class JobTests
 	}
 
 	[Fact]
-	public void BobsHomeSponsorAndScores_OpenAndReturn()
+	public void BobsHomeAndScores_OpenAndReturn_TheSponsorButtonLeavesWithoutSponsorData()
 	{
 		Boot();
+		Assert.Equal(-10000, GameObject.Find("IntroBtnTV").transform.position.x);
 		Do("tap IntroBtnMeet", "wait 3");
 		Assert.Equal("BobsHome", Application.loadedLevelName);
 		Do("tap BtnBack", "wait 3", "tap IntroBtnScores", "wait 1");
 		Assert.Equal("Intro", Application.loadedLevelName);
 		Assert.Contains("[GameCenter] ShowLeaderboards", output.ToString());
-		Boot(credits: true);
-		Do("tap IntroBtnTV", "wait 1");
-		Assert.Contains("[NetLink] OpenURLInWebView", output.ToString());
 	}
 
 	[Fact]

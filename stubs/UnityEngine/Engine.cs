@@ -533,6 +533,5 @@ namespace UnityEngine
 	{
 		internal bool additive;
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1 : 0; } }
 	}
 }

@@ -60,7 +60,6 @@ namespace UnityEngine
 		public bool isKinematic, useGravity = true;
 		// Forces queued by mode until the next fixed step.
 		Vector3 force, acceleration, impulse, change, torque, angularAcceleration, angularImpulse, angularChange;
-		internal Vector3 lastVelocity;
 
 		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
 		{
@@ -94,7 +93,6 @@ namespace UnityEngine
 				if (w > 0) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 			}
 			force = acceleration = impulse = change = torque = angularAcceleration = angularImpulse = angularChange = Vector3.zero;
-			lastVelocity = velocity;
 		}
 	}
 
@@ -102,7 +100,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public GameObject gameObject { get { Rigidbody r = rigidbody; return r != null ? r.gameObject : collider.gameObject; } }
 		public Transform transform { get { return gameObject.transform; } }
@@ -270,13 +267,7 @@ namespace UnityEngine
 		// Tells the object of `self` (and its rigidbody's object) about `other`.
 		static void Tell(Collider self, Collider other, bool trigger, string phase)
 		{
-			object arg = other;
-			if (!trigger)
-			{
-				Rigidbody rs = self.attachedRigidbody, ro = other.attachedRigidbody;
-				Vector3 v = (rs != null ? rs.lastVelocity : Vector3.zero) - (ro != null ? ro.lastVelocity : Vector3.zero);
-				arg = new Collision { collider = other, relativeVelocity = v };
-			}
+			object arg = trigger ? (object)other : new Collision { collider = other };
 			string name = (trigger ? "OnTrigger" : "OnCollision") + phase;
 			GameObject go = self.gameObject;
 			go.SendMessage(name, arg, SendMessageOptions.DontRequireReceiver);

@@ -66,7 +66,6 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name) { return Queue(name, false); }
 		public static void LoadLevelAdditive(string name) { Queue(name, true); }
 		public static void OpenURL(string url) { Console.WriteLine("[Application] OpenURL " + url); }
-		public static void Quit() { Console.WriteLine("[Application] Quit"); }
 
 		static AsyncOperation Queue(string name, bool additive)
 		{
