@@ -29,7 +29,7 @@ public class Achievements
 		a.title 		= title;
 		a.description 	= description;
 		a.icon 			= icon;
-		a.index 		= this.list.Count;
+		if( !this.list.ContainsKey( id ) ) a.index = this.list.Count;
 
 		this.list[ a.id ] = a;
 		

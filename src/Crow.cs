@@ -119,9 +119,9 @@ public class Crow : MonoBehaviour
 	
 	public virtual void  OnBecameVisible ()
 	{
+		isVisible = true;
 		if (!initialized)
 			return;
-		isVisible = true;
 		movie.Play ();
 	}
 	

@@ -33,8 +33,7 @@ public class Cutscene : MonoBehaviour
 			t.AlphaTo(0, 0, Curve.LINEAR);
 		}
 
-		// The back button calls Finish, which starts the game directly; the step coroutine keeps
-		// running and later calls Finish again.
+		// The back button calls Finish, which stops the step coroutine and starts the game directly.
 		Button.SetupButton("CutsceneBtnBack", gameObject, "Finish", new BehaviourBounce());
 
 		time = 3;
@@ -76,6 +75,7 @@ public class Cutscene : MonoBehaviour
 
 	public virtual void Finish ()
 	{
+		StopAllCoroutines();
 		Dreamland.StartGame();
 	}
 }

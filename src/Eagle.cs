@@ -115,9 +115,9 @@ public class Eagle : MonoBehaviour
 	
 	public virtual void  OnBecameVisible ()
 	{
+		isVisible = true;
 		if (!initialized)
 			return;
-		isVisible = true;
 		movie.Play ();
 	}
 	

@@ -28,8 +28,11 @@ public partial class GOTools {
 	
 	public static GameObject Show (string id)
 	{
-		// GameObject.Find returns only active objects, so a hidden object cannot be shown by name.
+		// GameObject.Find returns only active objects, so a hidden object is looked up among all objects.
 		GameObject gameObject = GameObject.Find(id);
+		if (gameObject == null)
+			foreach (GameObject hidden in Resources.FindObjectsOfTypeAll(typeof(GameObject)))
+				if (hidden.name == id) gameObject = hidden;
 		return Show(gameObject);
 	}
 	

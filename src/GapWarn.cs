@@ -68,7 +68,7 @@ public class GapWarn : MonoBehaviour
         }
         float deltaX = targetPoint.x - Game.mainCamera.transformCache.position.x;
         float deltaY = targetPoint.y - Game.mainCamera.transformCache.position.y;
-        float angle = Mathf.Atan2( ( deltaY - transformCache.position.y ), ( deltaX + transformCache.position.x ) );
+        float angle = Mathf.Atan2( ( deltaY - transformCache.position.y ), ( deltaX - transformCache.position.x ) );
         // Converts radians to degrees; for example, π/2 becomes 90.
         float angleInDegrees = angle * 360 / ( 2 * Mathf.PI );
         Vector3 arrowAngles = arrow.transform.eulerAngles;

@@ -103,6 +103,7 @@ public class  MenuSlider  : MonoBehaviour{
 		maxX = originalPosition.x;
 		minX = originalPosition.x - (numPages - 1) * spacing;
 		posX = 0;
+		snapPosition = originalPosition.x;
 		
 		Vector3 localPosition  = transformCache.localPosition;
 		localPosition.x = 0;
@@ -147,7 +148,7 @@ public class  MenuSlider  : MonoBehaviour{
 		
 		// Assumes maxX is 0, so page = distance from the origin / spacing, e.g. posX -2400 with
 		// spacing 1200 gives page 2.
-		currentPage = (int)(Mathf.Abs(posX) / spacing);
+		currentPage = Mathf.RoundToInt(Mathf.Abs(posX) / spacing);
 		
 		// StageMenu on the same object receives this to update bullets and arrows.
 		GOTools.Send(this.gameObject, "OnSelectPage", currentPage);

@@ -72,6 +72,7 @@ public class ShopPopup : MonoBehaviour
 		container.ScaleTo(0, time, Curve.BACK_IN);
 		
 		yield return new WaitForSeconds(time);		
+		if ( shown ) yield break;
 			
 		gameObject.SendMessageUpwards("OnPopupClose");
 		GOTools.Hide(gameObject);

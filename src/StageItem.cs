@@ -93,6 +93,7 @@ public class  StageItem  : MonoBehaviour{
 		icon.renderer.material.mainTextureOffset = new Vector2(0.5f, 0.5f);
 		icon.transform.localPosition = new Vector3(0, 5, 0);
 		
+		GOTools.Show(label.gameObject);
 		PrintIndex(index + 1);
 		
 		GOTools.Show(bubbles);

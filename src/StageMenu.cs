@@ -102,6 +102,7 @@ public class  StageMenu  : MonoBehaviour{
 	
 	public virtual void  CreateItems ( int index  ){
 		Clear();
+		numPages = 0;
 		
 		world = Dreamland.worlds[index] as World;
 		purchaseItem = Purchase.items[index];

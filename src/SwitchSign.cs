@@ -38,6 +38,7 @@ public class SwitchSign : MonoBehaviour
 		shown = false;
 		((Tween)Tweener.ScaleTo(transformCache,new Vector3(1000,0,1),time,Curve.BACK_IN)).Start();
 		yield return new WaitForSeconds(time);
-		GOTools.Hide(gameObject);
+		// A Show during the wait keeps the sign up.
+		if(!shown) GOTools.Hide(gameObject);
 	}
 }

@@ -45,9 +45,9 @@ public class TrackData {
     /// earlier one.
     /// </summary>
     public virtual GameObject Load(string id) {
-        // A hit in DEFAULT does not assign lastCategoryLoaded. It keeps whatever the previous call
-        // left, and MountTrackForEditor reads that value.
+        // Each lookup names its category in lastCategoryLoaded, which MountTrackForEditor reads.
         GameObject prefab = (Resources.Load((RuntimeServices.op_Addition(RuntimeServices.op_Addition(Category.DEFAULT, "/"), id))) as GameObject);
+        lastCategoryLoaded = Category.DEFAULT;
         if (prefab == null) {
             prefab = (Resources.Load((RuntimeServices.op_Addition(RuntimeServices.op_Addition(Category.MODULE, "/"), id))) as GameObject);
             // This is set whenever the earlier lookups failed, even if this lookup also fails. The
@@ -134,9 +134,9 @@ public class TrackData {
     public virtual string EncodeJSON() {
         string json = "{";
         json = RuntimeServices.op_Addition(json, "\n");
-        json = RuntimeServices.op_Addition(json, RuntimeServices.op_Addition(RuntimeServices.op_Addition("'name':'", info.name), "',"));
+        json = RuntimeServices.op_Addition(json, RuntimeServices.op_Addition(RuntimeServices.op_Addition("'name':'", (info.name + string.Empty).Replace("'", "\\'")), "',"));
         json = RuntimeServices.op_Addition(json, "\n");
-        json = RuntimeServices.op_Addition(json, RuntimeServices.op_Addition(RuntimeServices.op_Addition("'scenario':'", info.scenario), "',"));
+        json = RuntimeServices.op_Addition(json, RuntimeServices.op_Addition(RuntimeServices.op_Addition("'scenario':'", (info.scenario + string.Empty).Replace("'", "\\'")), "',"));
         json = RuntimeServices.op_Addition(json, "\n");
         json = RuntimeServices.op_Addition(json, RuntimeServices.op_Addition(RuntimeServices.op_Addition("'targetScore':'", info.targetScore), "',"));
         json = RuntimeServices.op_Addition(json, "\n");

@@ -89,8 +89,17 @@ public class JobTests
 		Assert.Contains("StageItem9", select);
 		Assert.DoesNotContain("StageItem10", select);
 		Assert.Contains("MenuPageBulletNumber=\"2\"", select);
+		StageSelect stageSelect = (StageSelect)GOTools.Get("StageSelect");
+		world.stages[0].stats.highScores.Get("score").value = 160;
+		world.UpdateLocks();
+		stageSelect.stageMenu.StagesBought(); // a stage opened while the menu is up shows its number
+		Assert.Contains("StageItemLabel=\"2\"", Do("wait 1"));
 		Assert.Contains("UnlockStarsNeeded=\"25\"", Do("drag 700,300 100,300 0.4", "wait 2"));
 		Assert.Contains("StageItem10", Program.Look());
+		stageSelect.UpdateByPurchase(); // the rebuild goes back to the first page and keeps two pages
+		Assert.DoesNotContain("StageItem10", Do("wait 2"));
+		Do("drag 700,300 100,300 0.4", "wait 2");
+		Assert.False(((LevelSelectArrow)GOTools.Get("ArrowMenuRight", "LevelSelectArrow")).shown);
 		Do("drag 100,300 700,300 0.4", "wait 2", "tap StageSelectBtnBack", "wait 2");
 		Assert.Equal("sky", ((Intro)GameObject.Find("Intro").GetComponent(typeof(Intro))).location);
 		Do("tap IntroPlay", "wait 2", "tap BtnShop", "wait 3");
@@ -206,6 +215,7 @@ public class JobTests
 		Assert.Contains("ProductTitle=\"Mega Dreams\"", shop);
 		Assert.Contains("PopupBtnTryAgain", Do("tap BtnBuy", "wait 1"));
 		Assert.False(Purchase.IsSold("World1"));
+		Assert.Contains("PopupBtnTryAgain", Do("tap PopupBtnClose", "wait 0.1", "tap BtnBuy", "wait 1")); // bought again while it hides
 		Assert.DoesNotContain("PopupBtnTryAgain", Do("tap PopupBtnClose", "wait 1"));
 	}
 

@@ -180,6 +180,9 @@ public class RulesTests
 		achievements.Done("visit_shop");
 		achievements.Done("visit_shop");
 		achievements.Increase("try_10_times", 30);
+		int index = achievements.Get("coins_500").index;
+		achievements.Add("coins_500", "Coins", "500 coins", "coins"); // added again, it keeps its slot and progress
+		Assert.Same(achievements.Get("coins_500"), achievements.GetByIndex(index));
 		Assert.Equal(100, achievements.Get("coins_500").ratio);
 		Assert.Equal(new[] { "coins_500", "visit_shop" }, receiver.got);
 		Assert.Equal(2, achievements.GetDoneLength());

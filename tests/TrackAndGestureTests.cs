@@ -22,6 +22,7 @@ public class TrackAndGestureTests
 		TrackData data = new TrackData();
 		data.DecodeJSON(Resources.Load("Tracks/World1/level-00") + string.Empty);
 		Assert.Equal(new[] { "level-00", "day", "160" }, new[] { data.info.name, data.info.scenario, data.info.targetScore.ToString() });
+		data.info.name = "Bob's level";
 		Assert.Equal(9, data.objects.length);
 		TrackObject first = (TrackObject)data.objects[0];
 		Assert.Equal(("StartPoint", 2f, 10.4f, 0f), (first.id, first.posX, first.posY, first.rotation));
@@ -62,6 +63,19 @@ public class TrackAndGestureTests
 		Assert.Equal(new Vector3(2, 10.4f, 0), pieces[0].localPosition);
 		Assert.Equal(new Vector3(1105, 10, 0), GameObject.Find("FinishPoint").transform.position);
 		Assert.Equal(((GameObject)Resources.Load("Decoration/Tree")).transform.localPosition.z, pieces[6].localPosition.z);
+	}
+
+	[Fact]
+	public void Crow_AlreadyOnScreenAtItsFirstReset_FliesItsBand()
+	{
+		RulesTests.Fresh();
+		Scenes.RegisterAll();
+		Crow crow = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("NPC/Crow"))).GetComponent<Crow>();
+		Program.Wait(0.1f); // with no main camera, the crow is on screen from its mount, before the track's Reset
+		crow.Reset();
+		float x = crow.transform.position.x;
+		Program.Wait(0.5f);
+		Assert.NotEqual(x, crow.transform.position.x);
 	}
 
 	// ---- the $1 recognizer, swipes and combos
@@ -235,7 +249,21 @@ public class TrackAndGestureTests
 	}
 
 	[Fact]
-	public void PoolObject_ActivateShowsAndResets_DeactivateHides()
+	public void SwitchSign_ShownAgainWhileItHides_StaysUp()
+	{
+		RulesTests.Fresh();
+		SwitchSign sign = new GameObject("SwitchSign").AddComponent<SwitchSign>();
+		Program.Wait(0.1f);
+		sign.Show();
+		sign.Hide();
+		Program.Wait(0.1f);
+		sign.Show();
+		Program.Wait(0.5f);
+		Assert.True(sign.shown && sign.gameObject.active);
+	}
+
+	[Fact]
+	public void PoolObject_ActivateShowsAndResets_DeactivateHides_ShowByNameFindsItHidden()
 	{
 		RulesTests.Fresh();
 		Recorder pooled = NewRecorder("pooled");
@@ -249,5 +277,7 @@ public class TrackAndGestureTests
 		Assert.Equal(new[] { "Reset" }, pooled.got);
 		pool.Deactivate();
 		Assert.False(pooled.gameObject.active || child.active || pool.@using);
+		Assert.Same(pooled.gameObject, GOTools.Show("pooled"));
+		Assert.True(child.active && child.renderer.enabled);
 	}
 }

@@ -124,6 +124,12 @@ namespace UnityEngine
 
 		public static void UnloadUnusedAssets() { }
 
+		// The scene's GameObjects of that type, inactive ones included; prefabs are not counted here.
+		public static Object[] FindObjectsOfTypeAll(Type type)
+		{
+			return Engine.scene.FindAll(go => type.IsInstanceOfType(go)).ToArray();
+		}
+
 		static TextAsset Text(string file)
 		{
 			return new TextAsset { text = File.ReadAllText(file), name = Path.GetFileNameWithoutExtension(file) };
