@@ -157,7 +157,7 @@ public class CreditsList : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.2f);
 
-		GOTools.Hide(gameObject);
+		if ( !shown ) GOTools.Hide(gameObject);
 	}
 
 	//------------------------------------------------------------------

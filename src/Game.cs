@@ -262,15 +262,15 @@ public class Game : MonoBehaviour
     }
 
     /// <summary>
-    /// Time scale is forced to 1 before resuming, so any slow motion that was active does not carry
+    /// Time scale is forced to 1 after resuming, so any slow motion that was active does not carry
     /// into the menus.
     /// </summary>
     public static void ExitGame()
     {
         Notify(Notification.GAME_EXIT);
 
-        ChangeTimeScale(1.0f);
         ResumeGame();
+        ChangeTimeScale(1.0f);
  
         if (state == GameState.RUNNING) Dreamland.session.StageIncomplete();
 

@@ -49,7 +49,7 @@ public class PauseScreen : MonoBehaviour
 		// Zero-duration tweens park each part at its hidden pose (glow clear, menu low, title
 		// high, stage label at scale 0) so Show always animates in from there.
 		tweenGlow.AlphaTo(0, 0);
-		tweenMenu.MoveY(tweenGlow.originalPosition.y-200, 0);
+		tweenMenu.MoveY(tweenMenu.originalPosition.y-200, 0);
 		tweenTitle.MoveY(tweenTitle.originalPosition.y+400, 0);
 		tweenStage.ScaleTo(0, 0);
 		
@@ -80,7 +80,7 @@ public class PauseScreen : MonoBehaviour
 		PrintCurrentStage();
 		
 		tweenGlow.AlphaTo(0.5f, 0.2f*speed);
-		tweenMenu.MoveY(tweenGlow.originalPosition.y, 0.3f*speed, Curve.EXPO_OUT);
+		tweenMenu.MoveY(tweenMenu.originalPosition.y, 0.3f*speed, Curve.EXPO_OUT);
 		tweenTitle.MoveY(tweenTitle.originalPosition.y, 0.3f*speed, Curve.EXPO_OUT);
 		tweenStage.ScaleTo(1, 0.5f*speed, Curve.ELASTIC_OUT);
         Tracker.LogEvent(
@@ -100,7 +100,7 @@ public class PauseScreen : MonoBehaviour
 		
 		shown = false;
 		tweenGlow.AlphaTo(0, 0.2f);
-		tweenMenu.MoveY(tweenGlow.originalPosition.y-200, 0.3f, Curve.SINE_IN);
+		tweenMenu.MoveY(tweenMenu.originalPosition.y-200, 0.3f, Curve.SINE_IN);
 		tweenTitle.MoveY(tweenTitle.originalPosition.y+400, 0.3f, Curve.SINE_IN);
 		tweenStage.ScaleTo(0, 0.2f, Curve.SINE_IN);
         Tracker.EndTimedEvent("pause", "levelId:" + Dreamland.selectedStage);

@@ -63,6 +63,7 @@ public class ShopScreen : MonoBehaviour
 				index++;
 			}
 		}
+		productList.SetHeight(spacing * index);
 	}
 	
 	public virtual void CreateProduct ( PurchaseItem purchaseItem, int index )

@@ -52,6 +52,7 @@ public class SkaterFX : MonoBehaviour
 	float trailTime;
 	
 	bool updating;
+	int updateRun;
 
 	public virtual void Start ()  {
 		useGUILayout = false;
@@ -119,8 +120,10 @@ public class SkaterFX : MonoBehaviour
 		if(updating) yield break;
 		
 		updating = true;
+		int run = ++updateRun;
 		
-		while(updating){
+		// A loop stopped and started again within its wait ends, so only the newest one runs.
+		while(updating && run == updateRun){
 			if(floatTween.running){
 				floatTween.Update();
 				impulseTrail.time = floatTween.current;

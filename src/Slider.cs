@@ -79,7 +79,7 @@ public class Slider : MonoBehaviour{
         if(posX > maxX)
             posX = maxX;
         Tweener.MoveX(transformCache, posX, 0.3f, Curve.SINE_OUT).Start(true);
-        currentPage = (int)(Mathf.Abs(posX) / spacing);
+        currentPage = Mathf.RoundToInt(Mathf.Abs(posX) / spacing);
         // OnSnap carries the page index as an int.
         GOTools.Send(receiver, "OnSnap", currentPage);
     }

@@ -48,6 +48,6 @@ public class Spinner : MonoBehaviour
 	private IEnumerator HideComplete ( object time )
 	{
 		yield return new WaitForSeconds(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(time));
-		GOTools.Hide(gameObject);
+		if ( !shown ) GOTools.Hide(gameObject);
 	}
 }

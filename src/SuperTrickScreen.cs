@@ -100,6 +100,7 @@ public class SuperTrickScreen : MonoBehaviour
 	{
 		// Wait 0.3 s, a bit longer than the 0.2 s hide tweens.
 		yield return new WaitForSeconds(0.3f);
+		if(shown) yield break;
 		canRotateGlow = false;
 		GOTools.Hide(gameObject);
 	}
