@@ -1,5 +1,5 @@
-// Rule tests: track data, the $1 recognizer, swipes and combos, tweens and the small helpers
-// (StateMachine, NotificationCenter, Timeout, PoolObject), run on the engine stand-in.
+// Rule tests: track data and a crow, the $1 recognizer, swipes and combos, tweens, the switch sign
+// and the small helpers (StateMachine, NotificationCenter, Timeout, PoolObject), run on the engine stand-in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
