@@ -1,4 +1,4 @@
-// The start: what the engine's player would do. Registers the scenes, boots the Intro scene on the
+// What the engine's player would do: registers the scenes, boots the Intro scene on the
 // engine stand-in, runs frames at 60 a second and turns typed commands into taps.
 using System;
 using System.Collections.Generic;

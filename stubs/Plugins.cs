@@ -161,7 +161,7 @@ public static class NotificationPlugin
 	}
 }
 
-// Keeps the open alert until Answer (the start's `alert N`) picks a button.
+// Keeps the open alert until Answer (player/'s `alert N`) picks a button.
 public static class AlertPlugin
 {
 	public static string open; // title and message of the open alert, or null

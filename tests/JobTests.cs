@@ -1,5 +1,5 @@
-// One short test a job (DESIGN.md section 2): the game built by the start's own scene builders,
-// driven by the start's commands as a user types them, and read back from what the game computed.
+// One short test for each thing a user does: the game built by player/'s own scene builders,
+// driven by its commands as a user types them, and read back from what the game computed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +23,7 @@ public class JobTests
 			.Where(f => !f.IsInitOnly && !f.IsLiteral).ToDictionary(f => f, f => f.GetValue(null));
 	}
 
-	/// <summary>A fresh engine world booted by the start, with the game's statics as at a new run.</summary>
+	/// <summary>A fresh engine world booted by player/, with the game's statics as at a new run.</summary>
 	static void Boot(bool credits = false)
 	{
 		foreach (KeyValuePair<FieldInfo, object> field in firstStatics) field.Key.SetValue(null, field.Value);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the scene, lifecycle, frame loop, coroutines, cloning and level loading that the start drives.
+// Stand-in for the Unity engine: the scene, lifecycle, frame loop, coroutines, cloning and level loading that player/ drives.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
-		// The state the start set with Engine.SetMouse becomes this frame's; a down and up in one frame is a tap.
+		// The state player/ set with Engine.SetMouse becomes this frame's; a down and up in one frame is a tap.
 		internal static void NextFrame()
 		{
 			mousePosition = nextPosition;
