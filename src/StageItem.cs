@@ -81,7 +81,7 @@ public class  StageItem  : MonoBehaviour{
 		this.index = index;
 		// Index must be valid for the current world's stages; the state shown comes from that
 		// stage.
-		stage = Dreamland.GetCurrentWorld().stages[index] as Stage;
+		stage = Dreamland.GetCurrentWorld().stages[index];
 		
 		SetState(stage.state);
 	}
@@ -123,10 +123,10 @@ public class  StageItem  : MonoBehaviour{
 	public virtual void  ComputePerformance (){
 		// Needs at least three TweenableGameObject children under bubbles; the first perf bubbles
 		// are shown, e.g. perf 2 shows two of three.
-		Component[] bubbles1  = bubbles.GetComponentsInChildren(typeof(TweenableGameObject));
+		Component[] children  = bubbles.GetComponentsInChildren(typeof(TweenableGameObject));
 		int perf  = stage.GetHighScorePerformance();
 		for (int i  = 0; i < 3; i++) {
-			TweenableGameObject bubble  = bubbles1[i] as TweenableGameObject;
+			TweenableGameObject bubble  = children[i] as TweenableGameObject;
 			if (i < perf) {
 				bubble.ScaleTo(1, 0, Curve.LINEAR);
 			}

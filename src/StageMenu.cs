@@ -73,30 +73,30 @@ public class  StageMenu  : MonoBehaviour{
 	}
 	
 	public virtual void  Update (){
-		double fx  = 0;
-		double fy  = 0;
+		double targetX  = 0;
+		double glowAlpha  = 0;
 		
 		if (posOffset != -1) {
 			// posOffset -1 means no blocked page. Otherwise, once the menu scrolls past the page
 			// before the first blocked one, the UI follows and the glow fades in up to alpha 0.5
 			// over one page width.
 			if (transformCache.localPosition.x < -posOffset) {
-				fx = transformCache.localPosition.x + posOffset;
-				fy = Mathf.Clamp((float)(-fx), 0, pageSpacing) / pageSpacing * 0.5f;
+				targetX = transformCache.localPosition.x + posOffset;
+				glowAlpha = Mathf.Clamp((float)(-targetX), 0, pageSpacing) / pageSpacing * 0.5f;
 			}
 			else {
-				fx = 0;
-				fy = 0;
+				targetX = 0;
+				glowAlpha = 0;
 			}
 		}
 		
-		float uiX  = Mathf.Lerp(stageSelectUI.localPosition.x, (float)fx, 10 * Time.deltaTime);
+		float uiX  = Mathf.Lerp(stageSelectUI.localPosition.x, (float)targetX, 10 * Time.deltaTime);
 		Vector3 uiPosition  = stageSelectUI.localPosition;
 		uiPosition.x = uiX;
 		stageSelectUI.localPosition = uiPosition;
 		
 		Color glowColor  = glow.gameObject.renderer.material.color;
-		glowColor.a = (float)fy;
+		glowColor.a = (float)glowAlpha;
 		glow.gameObject.renderer.material.color = glowColor;
 	}
 	
@@ -125,11 +125,11 @@ public class  StageMenu  : MonoBehaviour{
 		pageMarker.CreateBullets(currentPage + 1);
 		currentPage = 0;
 		
-		int fb  = world.FirstBlockedStageIndex();
-		if (fb != -1) {
-			// Offset is the x of the page before the one holding the first blocked stage, e.g. fb
-			// 23 gives page 2 and 1200.
-			posOffset = Mathf.Floor(fb / 10) * pageSpacing - pageSpacing;
+		int firstBlocked  = world.FirstBlockedStageIndex();
+		if (firstBlocked != -1) {
+			// Offset is the x of the page before the one holding the first blocked stage, e.g.
+			// firstBlocked 23 gives page 2 and 1200.
+			posOffset = Mathf.Floor(firstBlocked / 10) * pageSpacing - pageSpacing;
 		}
 		else {
 			posOffset = -1;
@@ -167,9 +167,9 @@ public class  StageMenu  : MonoBehaviour{
 			unlockScreens = new UnityScript.Lang.Array();
 		}
 		
-		World world  = Dreamland.GetCurrentWorld() as World;
+		World world  = Dreamland.GetCurrentWorld();
 		// Only pages whose first stage is blocked get an unlock screen.
-		Stage stage  = world.stages[currentPage * 10] as Stage;
+		Stage stage  = world.stages[currentPage * 10];
 		
 		if (stage.state != StageState.BLOCKED) {
 			return;
@@ -187,7 +187,7 @@ public class  StageMenu  : MonoBehaviour{
 	public virtual void  UpdateItems (){
 		int delayCount  = 0;
 		for (int i  = 0; i < items.Length; i++) {
-			StageItem item  = items[i] as StageItem;
+			StageItem item  = items[i];
 			
 			// State is set before the coroutine so a second call does not queue the same item
 			// again; the visuals refresh only after the delay.
@@ -206,7 +206,7 @@ public class  StageMenu  : MonoBehaviour{
 		}
 		
 		for (int i  = 0; i < items.Length; i++) {
-			StageItem stageItem  = items[i] as StageItem;
+			StageItem stageItem  = items[i];
 			Destroy(stageItem.gameObject);
 		}
 		
@@ -215,8 +215,8 @@ public class  StageMenu  : MonoBehaviour{
 			return;
 		}
 		for (int i  = 0; i < unlockScreens.length; i++) {
-			UnlockScreen us  = unlockScreens[i] as UnlockScreen;
-			Destroy(us.gameObject);
+			UnlockScreen unlockScreen  = unlockScreens[i] as UnlockScreen;
+			Destroy(unlockScreen.gameObject);
 		}
 		unlockScreens = null;
 	}

@@ -39,9 +39,8 @@ using UnityScript.Lang;
 	}
 	public virtual void Start()
 	{
-		StageSelect self = this;
-		self.LayoutAdjustments();
-		self.UpdateShopButton();
+		LayoutAdjustments();
+		UpdateShopButton();
 	}
 	public virtual void OnBtnBackClick()
 	{
@@ -64,7 +63,7 @@ using UnityScript.Lang;
 		Dreamland.selectedWorld = index;
 		World world = Dreamland.GetCurrentWorld();
 		stageMenu.CreateItems(index);
-		(slider as MenuSlider).Rebuild((int)Mathf.Ceil((float)(Dreamland.GetCurrentWorld().Length() / 10f)));
+		slider.Rebuild((int)Mathf.Ceil(Dreamland.GetCurrentWorld().Length() / 10f));
 		totalScoreLabel.text = world.highScores.Get("score").value + string.Empty;
 		totalScoreLabelShadow.text = totalScoreLabel.text;
 		// Shadow labels copy the main text and take a darker tint; the colour is reapplied on
@@ -80,7 +79,6 @@ using UnityScript.Lang;
 	/// </summary>
 	public virtual IEnumerator Show(float time)
 	{
-		StageSelect self = this;
 		if (shown)
 		{
 			return null;
@@ -92,7 +90,7 @@ using UnityScript.Lang;
 		position.y = positionY;
 		stageMenu.transform.localPosition = position;
 		Tweener.MoveY(stageMenu.transform,localPos.y,time,Curve.SINE_INOUT).Start();
-		self.UpdateShopButton();
+		UpdateShopButton();
 		Tracker.LogEvent("levels",true);
 		return UnityRuntimeServices.EmptyEnumerator;
 	}
@@ -103,7 +101,7 @@ using UnityScript.Lang;
 			return;
 		}
 		shown = false;
-		(slider as MenuSlider).OnMouseUp();
+		slider.OnMouseUp();
 		slider.@lock = true;
 		(Tweener.MoveY(stageMenu.transform,localPos.y + 900,time,Curve.SINE_INOUT)).Start();
 		Tracker.EndTimedEvent("levels");
@@ -114,8 +112,7 @@ using UnityScript.Lang;
 	/// </summary>
 	public virtual void UpdateByPurchase()
 	{
-		StageSelect self = this;
-		self.UpdateShopButton();
+		UpdateShopButton();
 		Mount(Dreamland.selectedWorld);
 	}
 	/// <summary>

@@ -149,7 +149,7 @@ public class SuperTrickScreen : MonoBehaviour
 
 	public void BlinkSparks()
 	{
-		var material = sparks.renderer.material as Material;
+		var material = sparks.renderer.material;
 		var minAlpha = 0.7f;
 		// Exact float compare works because the alpha is only ever set to these two values, 0.7
 		// and 1.

@@ -22,7 +22,7 @@ public class SwitchSign : MonoBehaviour
 		GOTools.Show(gameObject);
 		// Starts wide and flat, 600 by 20, then settles at 200 by 100.
 		transformCache.localScale = new Vector3(600,20,1);
-		((Tween)Tweener.ScaleTo(transformCache,new Vector3(200,100,1),0.7f,Curve.ELASTIC_OUT)).Start();
+		Tweener.ScaleTo(transformCache,new Vector3(200,100,1),0.7f,Curve.ELASTIC_OUT).Start();
 	}
 
 	public void Hide()
@@ -36,7 +36,7 @@ public class SwitchSign : MonoBehaviour
 		// Rechecked since Show or another Hide may have run before this coroutine started.
 		if(!shown) yield break;
 		shown = false;
-		((Tween)Tweener.ScaleTo(transformCache,new Vector3(1000,0,1),time,Curve.BACK_IN)).Start();
+		Tweener.ScaleTo(transformCache,new Vector3(1000,0,1),time,Curve.BACK_IN).Start();
 		yield return new WaitForSeconds(time);
 		// A Show during the wait keeps the sign up.
 		if(!shown) GOTools.Hide(gameObject);

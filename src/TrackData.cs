@@ -17,7 +17,7 @@ public class TrackData {
     /// name, so names must match prefab names.
     /// </summary>
     public virtual void Parse(GameObject[] list) {
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((Array) list); i = checked (i + 1)) AddObject((list[i] as GameObject))
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(list); i = checked (i + 1)) AddObject(list[i])
 ;    }
     /// <summary>
     /// Only the local x/y position and z rotation are kept. Parent, scale, z depth and other
@@ -182,15 +182,15 @@ public class TrackData {
         // An empty or missing name is replaced with a generated unique name, so a decoded track
         // always has a name.
         if (info.name == string.Empty || info.name == null) info.name = TrackInfo.GetUniqueName();
-        for (int i = 0; i < ((CollectionBase) (data["objects"] as UnityScript.Lang.Array)).Count; i = checked (i + 1)) {
+        for (int i = 0; i < (data["objects"] as UnityScript.Lang.Array).Count; i = checked (i + 1)) {
             Hashtable entry = ((data["objects"] as UnityScript.Lang.Array)[i] as Hashtable);
             TrackObject trackObject = (new TrackObject());
             // Concatenating with an empty string turns each parsed value into text before parsing.
             // For example, posX '12.5' becomes "12.5", and float.Parse then gives 12.5f.
             trackObject.id = RuntimeServices.op_Addition(entry["id"], string.Empty);
-            trackObject.posX = float.Parse(RuntimeServices.op_Addition(entry["posX"], (string.Empty as string)));
-            trackObject.posY = float.Parse(RuntimeServices.op_Addition(entry["posY"], (string.Empty as string)));
-            trackObject.rotation = float.Parse(RuntimeServices.op_Addition(entry["rotation"], (string.Empty as string)));
+            trackObject.posX = float.Parse(RuntimeServices.op_Addition(entry["posX"], string.Empty));
+            trackObject.posY = float.Parse(RuntimeServices.op_Addition(entry["posY"], string.Empty));
+            trackObject.rotation = float.Parse(RuntimeServices.op_Addition(entry["rotation"], string.Empty));
             objects.Push(trackObject);
         }
     }

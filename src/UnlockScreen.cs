@@ -14,9 +14,8 @@ using UnityEngine;
 	public TextMesh amountTo;
 	public virtual void Awake()
 	{
-		UnlockScreen self = this;
 		useGUILayout = false;
-		self.LayoutAdjustments();
+		LayoutAdjustments();
 	}
 	/// <summary>
 	/// index is the block number. With index 2: needs 2 * starsForUnblockPacks stars and covers

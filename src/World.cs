@@ -26,8 +26,8 @@ public class World {
     public virtual void Load(string path) {
         this.path = path;
         object[] assets = Resources.LoadAll(path);
-        stages = (new Stage[UnityScript.Lang.Extensions.get_length((System.Array) assets)]);
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) assets); i = checked (i + 1)) {
+        stages = (new Stage[UnityScript.Lang.Extensions.get_length(assets)]);
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(assets); i = checked (i + 1)) {
             Stage stage = (new Stage(i));
             stage.world = name;
             stage.SetData(RuntimeServices.op_Addition(assets[i], string.Empty));
@@ -47,7 +47,7 @@ public class World {
         // The stars are divided as integers before Floor. For example, 25 stars with 12 per pack
         // gives 2, so 10*2+10 = 30 stages fall in range. With zero stars, 10 stages are in range.
         int unblockedCount = ((int) checked ((10 * Mathf.Floor((float) (GetTotalStars() / Settings.starsForUnblockPacks)) + 10)));
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) stages); i = checked (i + 1)) {
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(stages); i = checked (i + 1)) {
             Stage stage = stages[i];
             if (PurchaseSettings.unlockAllStages || i < Settings.unlockedStages) stage.state = StageState.OPENED;
             else {
@@ -67,7 +67,7 @@ public class World {
     /// </summary>
     public virtual void ComputeScores() {
         Scores scores = (new Scores(highScores.id));
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) stages); i = checked (i + 1)) {
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(stages); i = checked (i + 1)) {
             Stage stage = stages[i];
             scores.Append(stage.stats.highScores);
         }
@@ -77,7 +77,7 @@ public class World {
         UpdateLocks();
     }
     public virtual void ResetScores() {
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) stages); i = checked (i + 1)) {
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(stages); i = checked (i + 1)) {
             Stage stage = stages[i];
             stage.ResetScores();
         }
@@ -89,11 +89,11 @@ public class World {
         return RuntimeServices.op_Addition("World-", name);
     }
     public virtual int CountStages() {
-        return checked (UnityScript.Lang.Extensions.get_length((System.Array) stages));
+        return checked (UnityScript.Lang.Extensions.get_length(stages));
     }
     public virtual int CountCompletedStages() {
         int count = 0;
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) stages); i = checked (i + 1)) {
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(stages); i = checked (i + 1)) {
             Stage stage = stages[i];
             if (stage.WasPlayed()) count = checked (count + 1);
         }
@@ -105,18 +105,18 @@ public class World {
     }
     public virtual int NumPerfects() {
         int count = 0;
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) stages); i = checked (i + 1)) {
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(stages); i = checked (i + 1)) {
             Stage stage = stages[i];
             if (stage.WasPlayed() && stage.GetHighScorePerformance() >= 3) count = checked (count + 1);
         }
         return count;
     }
     public virtual int Length() {
-        return checked (((System.Array) stages).Length);
+        return checked (stages.Length);
     }
     public virtual int GetTotalStars() {
         int stars = 0;
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) stages); i = checked (i + 1)) {
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(stages); i = checked (i + 1)) {
             Stage stage = stages[i];
             if (stage.WasPlayed()) stars = checked (stars + stage.GetHighScorePerformance());
         }
@@ -136,7 +136,7 @@ public class World {
     public virtual bool WillUnblockStages() {
         int stars = GetTotalStars();
         bool result = (false);
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) stages); i = checked (i + 1)) {
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(stages); i = checked (i + 1)) {
             Stage stage = stages[i];
             if (stage.state == StageState.BLOCKED) {
                 result = stars >= StarsNeededToUnlockStage(i);
@@ -147,7 +147,7 @@ public class World {
     }
     public virtual bool HasStageLocked() {
         int i = 0;
-        while (i < UnityScript.Lang.Extensions.get_length((System.Array) stages)) {
+        while (i < UnityScript.Lang.Extensions.get_length(stages)) {
             Stage stage = stages[i];
             if (stage.state == StageState.LOCKED || stage.state == StageState.BLOCKED) {
                 return true;
@@ -158,7 +158,7 @@ public class World {
     }
     public virtual bool HasStageBlocked() {
         int i = 0;
-        while (i < UnityScript.Lang.Extensions.get_length((System.Array) stages)) {
+        while (i < UnityScript.Lang.Extensions.get_length(stages)) {
             Stage stage = stages[i];
             if (stage.state == StageState.BLOCKED) {
                 return true;
@@ -169,7 +169,7 @@ public class World {
     }
     public virtual int NonBlockedStages() {
         int count = 0;
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) stages); i = checked (i + 1)) {
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(stages); i = checked (i + 1)) {
             Stage stage = stages[i];
             if (StageState.BLOCKED != stage.state) count = checked (count + 1);
         }
@@ -177,7 +177,7 @@ public class World {
     }
     public virtual int FirstBlockedStageIndex() {
         int i = 0;
-        while (i < UnityScript.Lang.Extensions.get_length((System.Array) stages)) {
+        while (i < UnityScript.Lang.Extensions.get_length(stages)) {
             Stage stage = stages[i];
             if (stage.state == StageState.BLOCKED) {
                 return i;
