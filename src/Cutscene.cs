@@ -29,8 +29,8 @@ public class Cutscene : MonoBehaviour
 
 		for ( int i = 0; i < list.length; i ++ )
 		{
-			TweenableGameObject t = list[i] as TweenableGameObject;
-			t.AlphaTo(0, 0, Curve.LINEAR);
+			TweenableGameObject step = list[i] as TweenableGameObject;
+			step.AlphaTo(0, 0, Curve.LINEAR);
 		}
 
 		// The back button calls Finish, which stops the step coroutine and starts the game directly.

@@ -160,7 +160,7 @@ public class Dreamland : MonoBehaviour {
     public static Stage GetCurrentStage() {
         World world = GetCurrentWorld();
         // Throws if selectedStage is outside the stage array.
-        return (!RuntimeServices.EqualityOperator(world, null)? (world.stages[selectedStage] as Stage) : null);
+        return (!RuntimeServices.EqualityOperator(world, null)? world.stages[selectedStage] : null);
     }
     /// <summary>
     /// Returns null past the last stage of the world. It never crosses into another world.
@@ -169,10 +169,10 @@ public class Dreamland : MonoBehaviour {
         World world = GetCurrentWorld();
         Stage stage;
         if (RuntimeServices.EqualityOperator(world, null)) stage = null;
-        else if (checked (selectedStage + 1) >= UnityScript.Lang.Extensions.get_length((System.Array) world.stages)) stage = null;
+        else if (checked (selectedStage + 1) >= UnityScript.Lang.Extensions.get_length(world.stages)) stage = null;
         else {
-            object t = world.stages[checked (selectedStage + 1)];
-            stage = (!RuntimeServices.EqualityOperator(t, null)? (t as Stage) : null);
+            object next = world.stages[checked (selectedStage + 1)];
+            stage = (!RuntimeServices.EqualityOperator(next, null)? (next as Stage) : null);
         }
         return stage;
     }
@@ -282,7 +282,7 @@ public class Dreamland : MonoBehaviour {
     /// True only for the last stage of the last world.
     /// </summary>
     public static bool IsLastStage() {
-        return ((int) ((!checked (selectedWorld == worlds.length - 1 && selectedStage == UnityScript.Lang.Extensions.get_length((System.Array) GetCurrentWorld().stages) - 1))? 0 : 1)) != 0;
+        return ((!checked (selectedWorld == worlds.length - 1 && selectedStage == UnityScript.Lang.Extensions.get_length(GetCurrentWorld().stages) - 1))? 0 : 1) != 0;
     }
     public static void FinishGame() {
         Loading.instance.Show(0.3f, false);

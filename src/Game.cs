@@ -160,7 +160,7 @@ public class Game : MonoBehaviour
         NotifyStageStart();
 
         // The first five stages also open the tutorial panel.
-        if (Dreamland.selectedStage < 5)
+        if (Dreamland.selectedStage < Settings.numStagesWithTutorial)
         {
             // Wait fot textures to load...
             yield return new WaitForSeconds(0.1f);

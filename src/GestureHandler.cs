@@ -44,12 +44,11 @@ public class GestureHandler : MonoBehaviour {
 	/// value only in the frame of release.
 	/// </summary>
 	public virtual void Update () {
-		GestureHandler us = this;
 		hasSwept = false;
 		sweepAngle = 0;
 		sweepDistance = 0;
-		if( InputHandler.hasPressed ) us.PressHandler();
-		if( InputHandler.hasReleased ) us.ReleaseHandler();
+		if( InputHandler.hasPressed ) PressHandler();
+		if( InputHandler.hasReleased ) ReleaseHandler();
 		// The lagged position trails the pointer by the factor deltaTime*sensibility. A slow drag
 		// lets it catch up, so only a quick flick leaves a distance larger than minSweepDistance.
 		if( InputHandler.isPressing ) lerpPosition = Vector3.Lerp(lerpPosition,Input.mousePosition, Time.deltaTime*sensibility);

@@ -94,7 +94,7 @@ public class SkaterActions : MonoBehaviour
 	/// on HitArea itself; the camera is found once and then kept.
 	/// </summary>
 	public virtual bool ValidadtePosition( float positionX, float positionY ){
-		if(hitAreaCamera == null) hitAreaCamera = GameObject.FindWithTag("CameraUI").camera as Camera;
+		if(hitAreaCamera == null) hitAreaCamera = GameObject.FindWithTag("CameraUI").camera;
 
 		RaycastHit hit = new RaycastHit();
 		return ( Physics.Raycast(hitAreaCamera.ScreenPointToRay(new Vector3( positionX, positionY, 0 )), out hit, 200, 1<<9) &&
@@ -246,9 +246,8 @@ public class SkaterActions : MonoBehaviour
 		// After a super trick, landing plays the exit scene that matches the current intro scene
 		// and releases the camera focus.
 		if ( skater.stats.superTrickDone ){
-			const string animName = "900In";
 			string currentScene = movie.GetCurrentSceneId ();
-			if(currentScene == animName){
+			if(currentScene == "900In"){
 				movie.PlayScene ("900Out");
 				Game.mainCamera.FocusOut();
 			}
@@ -420,35 +419,36 @@ public class SkaterActions : MonoBehaviour
 		// Combos are checked only from the third trick onward.
 		if(combo.length <= 2) return;
 		
-		Trick[] cc = new Trick[3];
-		Trick[] cs = new Trick[3];
-		int cci = 0; int csi = 0;
+		Trick[] distinctTricks = new Trick[3];
+		Trick[] sameTricks = new Trick[3];
+		int distinctCount = 0; int sameCount = 0;
 		
-		// The three-trick check runs only once, at length exactly 3. cc gathers distinct tricks
-		// and cs gathers repeats; three distinct tricks count before three identical ones.
+		// The three-trick check runs only once, at length exactly 3. distinctTricks gathers
+		// distinct tricks and sameTricks gathers repeats; three distinct tricks count before three
+		// identical ones.
 		if(combo.length == 3){
 			for(int i = 0; i < combo.length; i++){
 				Trick comboTrick = (Trick)combo[i];
-				int isRepeated = System.Array.IndexOf(cs, comboTrick, 0, csi);
-				int isRepeatedSame = System.Array.IndexOf(cc, comboTrick, 0, cci);
+				int sameIndex = System.Array.IndexOf(sameTricks, comboTrick, 0, sameCount);
+				int distinctIndex = System.Array.IndexOf(distinctTricks, comboTrick, 0, distinctCount);
 				
-				if(isRepeated >= 0 || i == 0) {
-					cs[csi] = comboTrick;
-					csi = csi + 1;
+				if(sameIndex >= 0 || i == 0) {
+					sameTricks[sameCount] = comboTrick;
+					sameCount = sameCount + 1;
 				}
 				
-				if(isRepeatedSame < 0 || i == 0) {
-					cc[cci] = comboTrick;
-					cci = cci + 1;
+				if(distinctIndex < 0 || i == 0) {
+					distinctTricks[distinctCount] = comboTrick;
+					distinctCount = distinctCount + 1;
 				}
 			}
 			
-			if(cci >= 3) {
+			if(distinctCount >= 3) {
 				StatsManager.achievements.Done("combo_tricks");
 				return;
 			}
 			
-			if(csi >= 3) {
+			if(sameCount >= 3) {
 				StatsManager.achievements.Done("combo_one_trick");
 				return;
 			}

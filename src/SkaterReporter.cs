@@ -11,7 +11,7 @@ public class SkaterReporter : object
     /// </summary>
     public   virtual   void  Send (   Report  report  )  
     {
-        if( (UnityEngine.Object)watcher == (UnityEngine.Object)null ) { return; }
+        if( watcher == null ) { return; }
         GOTools.Send( watcher, "ComputeReport", report );
     }
     

@@ -33,8 +33,8 @@ public class Slider : MonoBehaviour{
             // The slider moves by the world distance the pointer has travelled since the press,
             // measured from where it was at press time.
             var endPoint = CameraUI.instance.camera.ScreenToWorldPoint(Input.mousePosition);
-            var star = CameraUI.instance.camera.ScreenToWorldPoint(InputHandler.pressPosition);
-            var nextPos = (endPoint.x - (star.x - pressPoint.x));
+            var startPoint = CameraUI.instance.camera.ScreenToWorldPoint(InputHandler.pressPosition);
+            var nextPos = (endPoint.x - (startPoint.x - pressPoint.x));
             transformCache.position = new Vector3(nextPos, transformCache.position.y, transformCache.position.z);
         }
         if(transformCache.position.x > maxX)
@@ -63,15 +63,15 @@ public class Slider : MonoBehaviour{
     }
     private void Snap()
     {
-        // Example with spacing 10, x -13 and previous posX 0: diff is 3 and sum1 is -10, which is
+        // Example with spacing 10, x -13 and previous posX 0: diff is 3 and pageX is -10, which is
         // not past the old page. Because 3 > 2, posX becomes -20 and currentPage 2.
         var diff = -transformCache.position.x % spacing;
-        var sum1 = transformCache.position.x + diff;
-        var sum2 = sum1 > posX + spacing / 2;
-        posX = sum1;
-        if(diff > spacing * 0.8f && sum2)
+        var pageX = transformCache.position.x + diff;
+        var draggedBack = pageX > posX + spacing / 2;
+        posX = pageX;
+        if(diff > spacing * 0.8f && draggedBack)
             posX = transformCache.position.x + diff - spacing;
-        else if(diff > spacing * 0.2f && !sum2)
+        else if(diff > spacing * 0.2f && !draggedBack)
             posX = transformCache.position.x + diff - spacing;
         // The target is clamped to the page range before tweening.
         if(posX < minX)

@@ -45,10 +45,10 @@ public class SpinScore : MonoBehaviour{
 	
 	public void PrintCurrentScore(){
 		string sscore = currentScore + "";
-		int n = sscore.Length-1;
+		int extraDigits = sscore.Length-1;
 		scoreChars.PrintValue(currentScore, false);
 		// Shifts the digits right by 30 per extra digit: a 3-digit score sits at x = -70.
-		int x = -130 + 30*n;
+		int x = -130 + 30*extraDigits;
 		Vector3 position = scoreChars.transformCache.localPosition;
 		position.x = x;
 		scoreChars.transformCache.localPosition = position;

@@ -45,9 +45,9 @@ public class Spinner : MonoBehaviour
 		StartCoroutine(HideComplete(0.2f));
 	}
 	
-	private IEnumerator HideComplete ( object time )
+	private IEnumerator HideComplete ( float time )
 	{
-		yield return new WaitForSeconds(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(time));
+		yield return new WaitForSeconds(time);
 		if ( !shown ) GOTools.Hide(gameObject);
 	}
 }

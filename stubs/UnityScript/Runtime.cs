@@ -82,11 +82,6 @@ namespace Boo.Lang.Runtime
 			return Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
-		public static float UnboxSingle(object value)
-		{
-			return Convert.ToSingle(value, System.Globalization.CultureInfo.InvariantCulture);
-		}
-
 		static bool IsNull(object value)
 		{
 			if (value is UnityEngine.Object) return (UnityEngine.Object) value == null;
