@@ -121,9 +121,7 @@ public class AchievementDetails : MonoBehaviour {
 	
 	public virtual void LoadImage(string img){
 
-		Texture localTexture = Resources.Load(img) as Texture;
-
-		this.image.material.mainTexture = localTexture;
+		this.image.material.mainTexture = Resources.Load(img) as Texture;
 
 	}
 

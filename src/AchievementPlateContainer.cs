@@ -93,9 +93,7 @@ public class AchievementPlateContainer : MonoBehaviour {
 
 	public virtual void LoadImage(){
 
-		Texture localTexture = Resources.Load("Achievements/Icons/" + item.icon) as Texture;
-		
-		this.image.material.mainTexture = localTexture;
+		this.image.material.mainTexture = Resources.Load("Achievements/Icons/" + item.icon) as Texture;
 		
 	}
 

@@ -46,24 +46,23 @@ public class AdBanner : MonoBehaviour
 		
 		imgRenderer.enabled = true;
 		
-		float columns = 6.0f;
-		float rows = 3.0f;
+		float rows = 6.0f;
+		float columns = 3.0f;
 		
 		// type is 1-based, so type 1 picks tile 0.
 		float imageIndex = type - 1;
 		
 		float total = 18.0f;
 		
-		// Scales are 1/3 wide by 1/6 tall, so the sheet is three tiles across and six down,
-		// despite the variable names.
-		float cx = 1.0f / rows;
-		float cy = 1.0f / columns;
+		// Scales are 1/3 wide by 1/6 tall, so the sheet is three tiles across and six down.
+		float cx = 1.0f / columns;
+		float cy = 1.0f / rows;
 		
 		imgRenderer.material.mainTextureScale = new Vector2(cx, cy);
 		
 		// Tiles run three per row from the top: type 5 gives index 4, x 1 and y 5−1 = 4.
-		int x = Mathf.FloorToInt(imageIndex % rows);
-		int y = Mathf.FloorToInt((total - 1) / rows) - Mathf.FloorToInt(imageIndex / rows);
+		int x = Mathf.FloorToInt(imageIndex % columns);
+		int y = Mathf.FloorToInt((total - 1) / columns) - Mathf.FloorToInt(imageIndex / columns);
 		
 		imgRenderer.material.mainTextureOffset = new Vector2(cx * x, cy * y);
 		

@@ -50,10 +50,10 @@ public class App : MonoBehaviour{
 		if(receiver == null) return;
 		// The callback name is cleared before sending, so it runs for one load only. Without a
 		// receiver the name is kept.
-		string g = onLoadComplete;
+		string callbackName = onLoadComplete;
 		onLoadComplete = string.Empty;
-		if(g == string.Empty || g == null) return;
-		receiver.SendMessage(g, null, SendMessageOptions.DontRequireReceiver);
+		if(callbackName == string.Empty || callbackName == null) return;
+		receiver.SendMessage(callbackName, null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void _CollectGarbage(){

@@ -51,9 +51,9 @@ public class BobsHome : MonoBehaviour {
 		
 		if ( Settings.platform != Platform.IPAD ) return;
 		
-		Vector3 localPosition = GameObject.Find("BtnBack").transform.position;
-		localPosition.x = GameObject.Find("BtnBack").transform.position.x - 50;
-		GameObject.Find("BtnBack").transform.position = localPosition;
+		Vector3 btnBackPosition = GameObject.Find("BtnBack").transform.position;
+		btnBackPosition.x = GameObject.Find("BtnBack").transform.position.x - 50;
+		GameObject.Find("BtnBack").transform.position = btnBackPosition;
 		
 	}
 

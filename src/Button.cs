@@ -33,7 +33,7 @@ public class Button : MonoBehaviour{
         if(renderer != null) mainTexture = renderer.material.mainTexture;
         colliderCache.isTrigger = false;
         // Needs an object tagged CameraUI with a camera.
-        renderCamera = GameObject.FindWithTag("CameraUI").camera as Camera;
+        renderCamera = GameObject.FindWithTag("CameraUI").camera;
         targetRenderer = gameObject.renderer;
         // This comes after targetRenderer is assigned, because Setup keeps the renderer it is
         // given.
@@ -108,14 +108,12 @@ public class Button : MonoBehaviour{
     }
 
     public virtual bool ValidadtePosition(float positionX, float positionY){
-        var camera = renderCamera ? renderCamera : (GameObject.FindWithTag("CameraUI").camera as Camera);
+        var camera = renderCamera ? renderCamera : GameObject.FindWithTag("CameraUI").camera;
         var ray = camera.ScreenPointToRay(new Vector3(positionX, positionY, 0));
         var hit = new RaycastHit();
         // Only layer 9 within 200 units is tested, and the nearest hit must be this collider.
         // Another layer 9 object in front blocks the press.
-        var flag1 = (Physics.Raycast(ray, out hit, 200, 1 << 9));
-        var flag2 = (flag1 && hit.collider == colliderCache);
-        return flag2;
+        return Physics.Raycast(ray, out hit, 200, 1 << 9) && hit.collider == colliderCache;
     }
 
     /// <summary>

@@ -54,7 +54,7 @@ public class ButtonUpdater : MonoBehaviour{
     private void CacheCamera()
     {
         if(renderCamera != null) return;
-        renderCamera = GameObject.FindWithTag("CameraUI").camera as Camera;
+        renderCamera = GameObject.FindWithTag("CameraUI").camera;
     }
     /// <summary>
     /// Adds the component to InputHandler's object once. Later calls return early.

@@ -72,15 +72,15 @@ public class Coin : MonoBehaviour
             // The step uses fixedDeltaTime, so speed depends on the 0.005 s physics step rather
             // than on the frame rate.
             float timeElapsed = Time.fixedDeltaTime;
-            float signal1     = -1;
-            float signal2     = -1;
+            float signalX     = -1;
+            float signalY     = -1;
 
             // Get on the right signal...
             if (followEndPosition.x > transformCache.position.x)
-                signal1 = 1;
+                signalX = 1;
 
             if (followEndPosition.y > transformCache.position.y)
-                signal2 = 1;
+                signalY = 1;
         
             float distance = Vector3.Distance(transformCache.position, followEndPosition);
 
@@ -88,8 +88,8 @@ public class Coin : MonoBehaviour
 
             // Speed builds up each step toward the skater on each axis, e.g. after 100 steps it is
             // 0.5 units per step.
-            accelerationX += (1 * timeElapsed) * signal1;
-            accelerationY += (1 * timeElapsed) * signal2;
+            accelerationX += (1 * timeElapsed) * signalX;
+            accelerationY += (1 * timeElapsed) * signalY;
 
             from.x += accelerationX;
             from.y += accelerationY;
@@ -108,15 +108,15 @@ public class Coin : MonoBehaviour
         followEndPosition = Game.skater.transformCache.position;
 
         float timeElapsed = Time.fixedDeltaTime;
-        float signal1     = -1;
-        float signal2     = -1;
+        float signalX     = -1;
+        float signalY     = -1;
 
         // Get on the right signal...
         if (followEndPosition.x > transformCache.position.x)
-            signal1 = 1;
+            signalX = 1;
 
         if (followEndPosition.y > transformCache.position.y)
-            signal2 = 1;
+            signalY = 1;
 
         float distance = Vector3.Distance(transformCache.position, followEndPosition);
 
@@ -130,8 +130,8 @@ public class Coin : MonoBehaviour
         float maxDistanceX = Mathf.Clamp(distX, 0.15f, 999);
         float maxDistanceY = Mathf.Clamp(distY, 0.15f, 999);
 
-        accelerationX = Mathf.Clamp(accelerationX + (timeElapsed * signal1), -maxDistanceX, maxDistanceX);
-        accelerationY = Mathf.Clamp(accelerationY + (timeElapsed * signal2), -maxDistanceY, maxDistanceY);
+        accelerationX = Mathf.Clamp(accelerationX + (timeElapsed * signalX), -maxDistanceX, maxDistanceX);
+        accelerationY = Mathf.Clamp(accelerationY + (timeElapsed * signalY), -maxDistanceY, maxDistanceY);
 
         from.x += accelerationX;
         from.y += accelerationY;

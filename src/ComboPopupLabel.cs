@@ -19,9 +19,9 @@ public class ComboPopupLabel : MonoBehaviour
         useGUILayout = false;
         length = 2;
         chars = new ScoreChar[length];
-        for( int _i = 0; _i < length; _i++ )
+        for( int i = 0; i < length; i++ )
         {
-            chars[_i] = GOTools.FindChild( gameObject, "ScoreChar" + _i ).GetComponent( "ScoreChar" ) as ScoreChar;
+            chars[i] = GOTools.FindChild( gameObject, "ScoreChar" + i ).GetComponent( "ScoreChar" ) as ScoreChar;
         }
         // Disabled after the lookups because the label only redraws when PrintValue is called.
         enabled = false;

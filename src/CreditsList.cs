@@ -32,9 +32,9 @@ public class CreditsList : MonoBehaviour
 	{
 		Component[] tweens = image.GetComponentsInChildren(typeof(TweenableGameObject));
 		TweenableGameObject tween;
-		foreach ( Component t0 in tweens )
+		foreach ( Component component in tweens )
 		{
-			tween = t0 as TweenableGameObject;
+			tween = component as TweenableGameObject;
 			tween.AlphaTo(0, 0, Curve.LINEAR);
 		}
 
@@ -88,19 +88,15 @@ public class CreditsList : MonoBehaviour
 			float dy = Input.mousePosition.y - dragStartPosition.y;
 			// Absolute offset from the press point, so the image follows the pointer without drift
 			// from frame deltas.
-			float y = imagePressPosition.y + dy;
-
 			Vector3 position = image.transform.localPosition;
-			position.y = y;
+			position.y = imagePressPosition.y + dy;
 			image.transform.localPosition = position;
 		}
 		else
 		{
-			float y2 = image.transform.localPosition.y + (speed * Time.deltaTime);
-
-			Vector3 position2 = image.transform.localPosition;
-			position2.y = y2;
-			image.transform.localPosition = position2;
+			Vector3 position = image.transform.localPosition;
+			position.y = image.transform.localPosition.y + (speed * Time.deltaTime);
+			image.transform.localPosition = position;
 
 			// Frame-rate dependent easing; speed is never reset, so the list keeps its speed after
 			// each Show.
@@ -111,11 +107,9 @@ public class CreditsList : MonoBehaviour
 		{
 			// Wraps to a fixed -500, not imageStartPosition, so the list comes back in from a
 			// fixed offset.
-			int y3 = -500;
-
-			Vector3 position3 = image.transform.localPosition;
-			position3.y = y3;
-			image.transform.localPosition = position3;
+			Vector3 position = image.transform.localPosition;
+			position.y = -500;
+			image.transform.localPosition = position;
 		}
 	}
 
@@ -133,10 +127,8 @@ public class CreditsList : MonoBehaviour
 		// alpha 0.
 		ShowAllLogos();
 
-		float y = imageStartPosition;
-
 		Vector3 position = image.transform.localPosition;
-		position.y = y;
+		position.y = imageStartPosition;
 		image.transform.localPosition = position;
 	}
 
@@ -165,7 +157,7 @@ public class CreditsList : MonoBehaviour
 	public virtual bool ValidatePosition (float positionX, float positionY)
 	{
 		RaycastHit hit = new RaycastHit();
-		Camera cameraUI = GameObject.FindWithTag("CameraUI").camera as Camera;
+		Camera cameraUI = GameObject.FindWithTag("CameraUI").camera;
 		Ray ray = cameraUI.ScreenPointToRay(new Vector3(positionX, positionY, 0));
 		// Only layer 9 is tested, so this object's collider has to be on that layer to start a
 		// drag.
@@ -188,9 +180,9 @@ public class CreditsList : MonoBehaviour
 		Component[] tweens = image.GetComponentsInChildren(typeof(TweenableGameObject));
 
 		TweenableGameObject tween;
-		foreach ( Component t0 in tweens )
+		foreach ( Component component in tweens )
 		{
-			tween = t0 as TweenableGameObject;
+			tween = component as TweenableGameObject;
 			tween.AlphaTo(0, 0, Curve.LINEAR);
 			tween.AlphaTo(1, 0.2f, Curve.LINEAR);
 		}
@@ -201,9 +193,9 @@ public class CreditsList : MonoBehaviour
 		Component[] tweens = image.GetComponentsInChildren(typeof(TweenableGameObject));
 
 		TweenableGameObject tween;
-		foreach ( Component t0 in tweens )
+		foreach ( Component component in tweens )
 		{
-			tween = t0 as TweenableGameObject;
+			tween = component as TweenableGameObject;
 			tween.AlphaTo(0, 0.2f, Curve.LINEAR);
 		}
 	}
