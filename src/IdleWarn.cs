@@ -57,8 +57,8 @@ public class IdleWarn : MonoBehaviour
     
     public   virtual   void  Blink (   )  {
         Material material = image.renderer.material;
-        float color = 0.2f;
-        if( material.color.a == color )
+        float fadedAlpha = 0.2f;
+        if( material.color.a == fadedAlpha )
         {
             Color opaqueColor = material.color;
             opaqueColor.a = 1;
@@ -67,7 +67,7 @@ public class IdleWarn : MonoBehaviour
         else
         {
             Color fadedColor = material.color;
-            fadedColor.a = color;
+            fadedColor.a = fadedAlpha;
             material.color = fadedColor;
         }
     }

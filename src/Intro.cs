@@ -132,7 +132,7 @@ public class Intro : MonoBehaviour
         // fade has had time to end.
         yield return new WaitForSeconds(0.1f);
 
-        ((Tween)Tweener.AlphaTo(glow, 0, 0.3f, Curve.LINEAR)).Start();
+        Tweener.AlphaTo(glow, 0, 0.3f, Curve.LINEAR).Start();
         
         yield return new WaitForSeconds(0.3f);
         
@@ -163,10 +163,10 @@ public class Intro : MonoBehaviour
         var time = 1f;
         var curve = Curve.SINE_INOUT;
         
-        ((Tween)Tweener.MoveTo(groupSky.transform, groupSkyPos, time, curve)).Start();
-        ((Tween)Tweener.MoveTo(grass.transform, grassPos, time, curve)).Start();
-        ((Tween)Tweener.MoveTo(clouds.transform, cloudsPos, time, curve)).Start();
-        ((Tween)Tweener.MoveY(stageSelect.transform, 1200, time, curve)).Start();
+        Tweener.MoveTo(groupSky.transform, groupSkyPos, time, curve).Start();
+        Tweener.MoveTo(grass.transform, grassPos, time, curve).Start();
+        Tweener.MoveTo(clouds.transform, cloudsPos, time, curve).Start();
+        Tweener.MoveY(stageSelect.transform, 1200, time, curve).Start();
         
         stageSelect.Hide(time);
     }
@@ -182,10 +182,10 @@ public class Intro : MonoBehaviour
 	        float time = toCurrentWorld ? 0 : 1;
 	        var curve = Curve.SINE_INOUT;
 	        
-	        ((Tween)Tweener.MoveY(groupSky.transform, -900, time, curve)).Start();
-	        ((Tween)Tweener.MoveTo(grass.transform, new Vector3(0, -1500, 0), time, curve)).Start();
-	        ((Tween)Tweener.MoveTo(clouds.transform, new Vector3(cloudsPos.x, 0, cloudsPos.z), time, curve)).Start();
-	        ((Tween)Tweener.MoveY(stageSelect.transform, 0, time, curve)).Start();
+	        Tweener.MoveY(groupSky.transform, -900, time, curve).Start();
+	        Tweener.MoveTo(grass.transform, new Vector3(0, -1500, 0), time, curve).Start();
+	        Tweener.MoveTo(clouds.transform, new Vector3(cloudsPos.x, 0, cloudsPos.z), time, curve).Start();
+	        Tweener.MoveY(stageSelect.transform, 0, time, curve).Start();
 	        
 	        stageSelect.StartCoroutine(stageSelect.Show(time));
         }
@@ -262,7 +262,7 @@ public class Intro : MonoBehaviour
             {
                 if (Loader.sponsorImage != null)
                 {
-                    var content = GameObject.Find("IntroBtnTVContent") as GameObject;
+                    var content = GameObject.Find("IntroBtnTVContent");
                     content.renderer.material.mainTexture = Loader.sponsorImage;
                 }
                 else

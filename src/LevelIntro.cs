@@ -81,8 +81,6 @@ public class LevelIntro : MonoBehaviour
     
     public virtual void  Show ()
     {
-        var self = this;
-        	
         // The shown flag makes Show and Hide each take effect once per cycle.
         if (shown) return;
         shown = true;
@@ -90,7 +88,7 @@ public class LevelIntro : MonoBehaviour
         GOTools.Show(gameObject);
         
         PrepareToShow();
-        self.PrintStage();
+        PrintStage();
         
         StartCoroutine(AnimateShow(0.3f));
     }
@@ -143,13 +141,13 @@ public class LevelIntro : MonoBehaviour
 	    
         yield return new WaitForSeconds(0.1f);
 
-        ((Tween)Tweener.MoveY(ptTop.transform, ptTopPos.y, time, Curve.EXPO_OUT)).Start();
+        Tweener.MoveY(ptTop.transform, ptTopPos.y, time, Curve.EXPO_OUT).Start();
         
         // Side pieces start halfway through the top piece's move, 0.15 s later with time 0.3.
         yield return new WaitForSeconds(time * 0.5f);
         
-        ((Tween)Tweener.MoveY(ptLeft.transform, ptLeftPos.y, time, Curve.EXPO_OUT)).Start();
-        ((Tween)Tweener.MoveY(ptRight.transform, ptRightPos.y, time, Curve.EXPO_OUT))
+        Tweener.MoveY(ptLeft.transform, ptLeftPos.y, time, Curve.EXPO_OUT).Start();
+        Tweener.MoveY(ptRight.transform, ptRightPos.y, time, Curve.EXPO_OUT)
             .SetCallback(gameObject, string.Empty,string.Empty, "OnShowComplete")
             .Start();
     }
@@ -173,31 +171,31 @@ public class LevelIntro : MonoBehaviour
     
     private System.Collections.IEnumerator AnimateHide(float time)
     {   
-        ((Tween)Tweener.MoveX(ptRight.transform, ptRightPos.x + 800, time, Curve.EXPO_IN)).Start();
-        ((Tween)Tweener.MoveX(ptLeft.transform, ptLeftPos.x - 800, time, Curve.EXPO_IN)).Start();
+        Tweener.MoveX(ptRight.transform, ptRightPos.x + 800, time, Curve.EXPO_IN).Start();
+        Tweener.MoveX(ptLeft.transform, ptLeftPos.x - 800, time, Curve.EXPO_IN).Start();
         
         
         yield return new WaitForSeconds(time * 0.75f);
         
-        ((Tween)Tweener.MoveY(ptTop.transform, ptTopPos.y + 400, time, Curve.EXPO_IN))
+        Tweener.MoveY(ptTop.transform, ptTopPos.y + 400, time, Curve.EXPO_IN)
             .SetCallback(gameObject, string.Empty,string.Empty, "OnHideComplete")
             .Start();
     }
     
     private System.Collections.IEnumerator AnimateLocker()
     {        
-        ((Tween)Tweener.MoveX(bar.transform, barPos.x - 70, 0.5f, Curve.SINE_OUT)).Start();
+        Tweener.MoveX(bar.transform, barPos.x - 70, 0.5f, Curve.SINE_OUT).Start();
         
         // Played stages only slide the bar; the lock is already hidden.
         if (Dreamland.GetCurrentStage().WasPlayed()) yield break;
             
         // Switches to the open lock frame, then moves it right while it arcs up 100 and falls 300.
         locker.renderer.material.mainTextureOffset = new Vector2(0, 0.75f);
-        ((Tween)Tweener.MoveX(locker.transform, lockerPos.x + 200, 0.6f, Curve.LINEAR)).Start();
-        ((Tween)Tweener.MoveY(locker.transform, lockerPos.y + 100, 0.3f, Curve.SINE_OUT)).Start();
+        Tweener.MoveX(locker.transform, lockerPos.x + 200, 0.6f, Curve.LINEAR).Start();
+        Tweener.MoveY(locker.transform, lockerPos.y + 100, 0.3f, Curve.SINE_OUT).Start();
         
         yield return new WaitForSeconds(0.3f);
-        ((Tween)Tweener.MoveY(locker.transform, lockerPos.y - 300, 0.3f, Curve.SINE_IN)).Start();
+        Tweener.MoveY(locker.transform, lockerPos.y - 300, 0.3f, Curve.SINE_IN).Start();
     }
     
     public virtual void OnShowComplete()
@@ -220,22 +218,20 @@ public class LevelIntro : MonoBehaviour
     
     private void PrintStage()
     {
-		var self = this;
 		// Stage index is zero-based, so index 4 prints "05". Three-digit numbers only show their
 		// first two digits.
 		var str = (Dreamland.selectedStage + 1) + "";
 		while (str.Length < 2)
 			str = "0" + str;
 		
-		self.PrintStageNumber(number0, str.Substring(0, 1));
-		self.PrintStageNumber(number1, str.Substring(1, 1));
+		PrintStageNumber(number0, str.Substring(0, 1));
+		PrintStageNumber(number1, str.Substring(1, 1));
     }
 	
 	private void PrintStageNumber(Movie movie, string strChar)
     {
         // Each character is one digit, so the movie frame 0 to 9 matches the digit.
-        var intParsed = int.Parse(strChar);
-        movie.GoTo(intParsed);
+        movie.GoTo(int.Parse(strChar));
     }
     
     /*
@@ -259,6 +255,6 @@ public class LevelIntro : MonoBehaviour
         
         var prefab = Resources.Load("Prefabs/LevelIntro") as GameObject;
         // The instance is registered by Awake, so the returned object is not kept.
-        var obj = Object.Instantiate(prefab) as GameObject;
+        Object.Instantiate(prefab);
     }
 }

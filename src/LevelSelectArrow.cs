@@ -13,8 +13,7 @@ public class  LevelSelectArrow  : MonoBehaviour{
 	public virtual void  Awake (){
 		useGUILayout = false;
 		
-		Tween tween = Tweener.AlphaTo(this.gameObject, 0, 0, Curve.LINEAR);
-		tween.Start();
+		Tweener.AlphaTo(this.gameObject, 0, 0, Curve.LINEAR).Start();
 	}
 	
 	public virtual void  Show (){
@@ -24,8 +23,7 @@ public class  LevelSelectArrow  : MonoBehaviour{
 		}
 		shown = true;
 		
-		Tween tween = Tweener.AlphaTo(this.gameObject, 1, 0.3f, Curve.LINEAR);
-		tween.Start();
+		Tweener.AlphaTo(this.gameObject, 1, 0.3f, Curve.LINEAR).Start();
 	}
 	
 	public virtual void  Hide (){
@@ -34,7 +32,6 @@ public class  LevelSelectArrow  : MonoBehaviour{
 		}
 		shown = false;
 		
-		Tween tween = Tweener.AlphaTo(this.gameObject, 0, 0.3f, Curve.LINEAR);
-		tween.Start();
+		Tweener.AlphaTo(this.gameObject, 0, 0.3f, Curve.LINEAR).Start();
 	}
 }

@@ -168,30 +168,30 @@ public class MainCamera : MonoBehaviour
 
 		float t = Time.deltaTime;
 
-		float re = Game.skater.groundDistance * 0.5f;
+		float targetZoom = Game.skater.groundDistance * 0.5f;
 		
 		// Overwrites the line above; the zoom comes from height and speed, e.g. groundDistance 50
 		// and speed 20 give 2 + 1.4 = 3.4, clamped to 0–5.
-		re = (Game.skater.groundDistance * 0.04f) + (Game.skater.stats.velocityMagnitude * 0.07f);
+		targetZoom = (Game.skater.groundDistance * 0.04f) + (Game.skater.stats.velocityMagnitude * 0.07f);
 		
-		if (re < zoomMin)
-			re = zoomMin;
+		if (targetZoom < zoomMin)
+			targetZoom = zoomMin;
 		
-		if (re > zoomMax)
-			re = zoomMax;
+		if (targetZoom > zoomMax)
+			targetZoom = zoomMax;
 			
 		// Focus and grinding override the clamp with zoomMin, which FocusIn may set below zero to
 		// zoom in.
 		if (focusing)
-			re = zoomMin;
+			targetZoom = zoomMin;
 		
 		if (Game.skater.stats.grinding)
-			re = zoomMin;
+			targetZoom = zoomMin;
 		
 		if (Game.state == GameState.FINISHED)
-			re = -0.5f;
+			targetZoom = -0.5f;
 		
-		lerpZoom = Mathf.Lerp(lerpZoom, re, t * easeZoom);
+		lerpZoom = Mathf.Lerp(lerpZoom, targetZoom, t * easeZoom);
 		
 		zoom = lerpZoom;
 		

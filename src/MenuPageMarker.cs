@@ -86,27 +86,21 @@ public class  MenuPageMarker  : MonoBehaviour{
 	
 	private void  SelectBullet ( GameObject   bullet  ){
 		
-		Tween scaleTween  = Tweener.ScaleTo(bullet.transform, new Vector3(30, 30, 1), 0.3f, Curve.BACK_OUT);
-		scaleTween.Start();
+		Tweener.ScaleTo(bullet.transform, new Vector3(30, 30, 1), 0.3f, Curve.BACK_OUT).Start();
 		
-		Tween alphaTween  = Tweener.AlphaTo(bullet.gameObject, 1, 0.2f, Curve.LINEAR);
-		alphaTween.Start();
+		Tweener.AlphaTo(bullet.gameObject, 1, 0.2f, Curve.LINEAR).Start();
 		
 		TextMesh textMesh  = (bullet.GetComponentsInChildren(typeof(TextMesh))[0] as TextMesh);
-		Tween textTween  = Tweener.AlphaTo(textMesh.gameObject, 1, 0.2f, Curve.LINEAR);
-		textTween.Start();
+		Tweener.AlphaTo(textMesh.gameObject, 1, 0.2f, Curve.LINEAR).Start();
 	}
 	
 	private void  DeselectBullet ( GameObject   bullet  ){
 		
-		Tween scaleTween  = Tweener.ScaleTo(bullet.transform, new Vector3(20, 20, 1), 0.3f, Curve.BACK_OUT);
-		scaleTween.Start();
+		Tweener.ScaleTo(bullet.transform, new Vector3(20, 20, 1), 0.3f, Curve.BACK_OUT).Start();
 		
-		Tween alphaTween  = Tweener.AlphaTo(bullet.gameObject, 0.5f, 0.2f, Curve.LINEAR);
-		alphaTween.Start();
+		Tweener.AlphaTo(bullet.gameObject, 0.5f, 0.2f, Curve.LINEAR).Start();
 		
 		TextMesh textMesh  = (bullet.GetComponentsInChildren(typeof(TextMesh))[0] as TextMesh);
-		Tween textTween  = Tweener.AlphaTo(textMesh.gameObject, 0.3f, 0.2f, Curve.LINEAR);
-		textTween.Start();
+		Tweener.AlphaTo(textMesh.gameObject, 0.3f, 0.2f, Curve.LINEAR).Start();
 	}
 }

@@ -74,18 +74,18 @@ public class  MenuSlider  : MonoBehaviour{
 				}
 			}
 			
-			float posX  = Mathf.Lerp(transformCache.localPosition.x, tarX, 15 * Time.deltaTime);
+			float newX  = Mathf.Lerp(transformCache.localPosition.x, tarX, 15 * Time.deltaTime);
 			Vector3 localPosition  = transformCache.localPosition;
-			localPosition.x = posX;
+			localPosition.x = newX;
 			transformCache.localPosition = localPosition;
 		}
 		
 		if (!(InputHandler.isPressing)) {
 			// When released the slider eases toward snapPosition every frame, even when no snap is
 			// pending.
-			float posX  = Mathf.Lerp(transformCache.localPosition.x, snapPosition, 5 * Time.deltaTime);
+			float newX  = Mathf.Lerp(transformCache.localPosition.x, snapPosition, 5 * Time.deltaTime);
 			Vector3 localPosition  = transformCache.localPosition;
-			localPosition.x = posX;
+			localPosition.x = newX;
 			transformCache.localPosition = localPosition;
 		}
 		

@@ -72,7 +72,7 @@ using UnityEngine;
 		{
 			return;
 		}
-		(instance as MoreLevelsPanel).Show();
+		instance.Show();
 	}
 	public static void LoadInstance()
 	{

@@ -26,11 +26,11 @@ public class PauseScreen : MonoBehaviour
 	{
 		useGUILayout = false;
 		
-		btnResume = (Button) Button.SetupButton("BtnResume", gameObject, "OnBtnResumeClick", new BehaviourBounce());
-		btnRestart = (Button) Button.SetupButton("BtnRestart", gameObject, "OnBtnRestartClick", new BehaviourBounce());
-		btnLevelSelect = (Button) Button.SetupButton("BtnLevelSelect", gameObject, "OnBtnLevelSelectClick", new BehaviourBounce());
-		btnShop = (Button) Button.SetupButton("BtnShop", gameObject, "OnBtnShopClick", new BehaviourBounce());
-		btnInstructions = (Button) Button.SetupButton("BtnInstructions", gameObject, "OnBtnInstructionsClick", new BehaviourBounce());
+		btnResume = Button.SetupButton("BtnResume", gameObject, "OnBtnResumeClick", new BehaviourBounce());
+		btnRestart = Button.SetupButton("BtnRestart", gameObject, "OnBtnRestartClick", new BehaviourBounce());
+		btnLevelSelect = Button.SetupButton("BtnLevelSelect", gameObject, "OnBtnLevelSelectClick", new BehaviourBounce());
+		btnShop = Button.SetupButton("BtnShop", gameObject, "OnBtnShopClick", new BehaviourBounce());
+		btnInstructions = Button.SetupButton("BtnInstructions", gameObject, "OnBtnInstructionsClick", new BehaviourBounce());
 		
 		tweenGlow = GOTools.Get("PauseScreenGlow", "TweenableGameObject") as TweenableGameObject;
 		// Every tween on this screen runs on real time rather than scaled game time, so the menu

@@ -40,8 +40,8 @@ using UnityEngine;
 		if (dragging && !@lock)
 		{
 			worldPoint = CameraUI.instance.camera.ScreenToWorldPoint(Input.mousePosition);
-			float num = worldPoint.y - mousePressPosition.y;
-			targetPositionY = positionY + num;
+			float dragOffset = worldPoint.y - mousePressPosition.y;
+			targetPositionY = positionY + dragOffset;
 		}
 		// Clamping applies each frame even without a drag. If height is under 350 the range is
 		// inverted and Clamp gives 0.
