@@ -56,7 +56,7 @@ public class Button : MonoBehaviour{
         }
         if(Input.GetMouseButtonDown(0) && !pressed){
             pressed = true;
-            if(ValidadtePosition(Input.mousePosition)){
+            if(ValidatePosition(Input.mousePosition)){
                 pressPosition = Input.mousePosition;
                 isPressing = true;
                 hasDragged = false;
@@ -69,7 +69,7 @@ public class Button : MonoBehaviour{
             // A release over the collider sends onRelease, plus onStaticRelease if there was no
             // drag. A release elsewhere sends onReleaseOutside instead.
             if(isPressing){
-                if(ValidadtePosition(Input.mousePosition)){
+                if(ValidatePosition(Input.mousePosition)){
                     Send(onRelease);
                     FocusOut();
                     if(!hasDragged)
@@ -103,11 +103,11 @@ public class Button : MonoBehaviour{
         receiver.SendMessage(msg, this, SendMessageOptions.DontRequireReceiver);
     }
 
-    public virtual bool ValidadtePosition(Vector3 vector){
-        return ValidadtePosition(vector.x, vector.y);
+    public virtual bool ValidatePosition(Vector3 vector){
+        return ValidatePosition(vector.x, vector.y);
     }
 
-    public virtual bool ValidadtePosition(float positionX, float positionY){
+    public virtual bool ValidatePosition(float positionX, float positionY){
         var camera = renderCamera ? renderCamera : GameObject.FindWithTag("CameraUI").camera;
         var ray = camera.ScreenPointToRay(new Vector3(positionX, positionY, 0));
         var hit = new RaycastHit();

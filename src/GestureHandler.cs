@@ -21,7 +21,7 @@ public class GestureHandler : MonoBehaviour {
 	public static bool hasSwept;
 	public static float sweepAngle;
 	public static float sweepDistance;
-	public static float sweepDrection;
+	public static float sweepDirection;
 	public static float minSweepDistance;
 
 	public float sensibility;

@@ -171,7 +171,7 @@ public class Intro : MonoBehaviour
         stageSelect.Hide(time);
     }
     
-    public virtual IEnumerator GotToAboveClouds()
+    public virtual IEnumerator GoToAboveClouds()
     {
     	if (location != "aboveClouds")
     	{
@@ -194,7 +194,7 @@ public class Intro : MonoBehaviour
     
     public virtual IEnumerator GoToCurrentWorld()
     {		   
-	    StartCoroutine(GotToAboveClouds());
+	    StartCoroutine(GoToAboveClouds());
         
         // Cleared after the move so a later normal entry animates over 1 s again.
         Intro.toCurrentWorld = false;
@@ -207,7 +207,7 @@ public class Intro : MonoBehaviour
     
     public virtual void OnBtnPlayClick()
     {
-        StartCoroutine(GotToAboveClouds());
+        StartCoroutine(GoToAboveClouds());
         SoundFX.Get("TapDream").PlayOneShot();
     }
     

@@ -7,7 +7,7 @@ public class LevelIntro : MonoBehaviour
     public static LevelIntro    instance;
     public static GameObject    prefab;
     
-    public Transform            transfromCache;
+    public Transform            transformCache;
     
     public GameObject           ptLeft;
     public GameObject           ptRight;
@@ -40,7 +40,7 @@ public class LevelIntro : MonoBehaviour
         LevelIntro.instance = this;
         GOTools.Retain(gameObject);
         
-	    transfromCache = transform;
+	    transformCache = transform;
 	    
 	    ptLeft = GameObject.Find("LevelIntro-Left");
 	    ptLeftPos = ptLeft.transform.localPosition;
@@ -68,10 +68,10 @@ public class LevelIntro : MonoBehaviour
 	    locker.transform.localPosition = lockerPos;
 	    bar.transform.localPosition = barPos;
 	    
-	    var cachePos = transfromCache.position;
+	    var cachePos = transformCache.position;
 	    // Parks the whole intro far below the screen until Show sets y back to 0.
 	    cachePos.y = -5000;
-	    transfromCache.position = cachePos;
+	    transformCache.position = cachePos;
 	}
 	
 	public virtual void  Start ()
@@ -115,9 +115,9 @@ public class LevelIntro : MonoBehaviour
         ptRight.transform.localPosition = rightPos;
     
         // Scene
-        var cachePos = transfromCache.position;
+        var cachePos = transformCache.position;
         cachePos.y = 0;
-        transfromCache.position = cachePos;
+        transformCache.position = cachePos;
     }
     
     public virtual System.Collections.IEnumerator AnimateShow(float time)
@@ -208,10 +208,10 @@ public class LevelIntro : MonoBehaviour
     {        
         GOTools.Send(receiver, "OnLevelIntroHideComplete");
         
-        var cachePos = transfromCache.position;
+        var cachePos = transformCache.position;
         // Parked at -2000 here, not the -5000 used in Awake; either keeps it off screen.
         cachePos.y = -2000;
-        transfromCache.position = cachePos;
+        transformCache.position = cachePos;
         GOTools.Hide(gameObject);
         
     }

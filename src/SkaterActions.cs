@@ -38,7 +38,7 @@ public class SkaterActions : MonoBehaviour
 		// Both press and release must land on the HitArea collider; a touch elsewhere ends the
 		// frame with no speed change and no trick.
 		if(InputHandler.hasPressed || InputHandler.hasReleased){
-			if( !ValidadtePosition( Input.mousePosition.x, Input.mousePosition.y ) ) return;
+			if( !ValidatePosition( Input.mousePosition.x, Input.mousePosition.y ) ) return;
 		}
 		
 		// Speed follows the touch: a press starts speeding, a release slows down and also tries an
@@ -93,7 +93,7 @@ public class SkaterActions : MonoBehaviour
 	/// Casts a ray from the UI camera against layer 9 only, up to 200 units, and accepts only a hit
 	/// on HitArea itself; the camera is found once and then kept.
 	/// </summary>
-	public virtual bool ValidadtePosition( float positionX, float positionY ){
+	public virtual bool ValidatePosition( float positionX, float positionY ){
 		if(hitAreaCamera == null) hitAreaCamera = GameObject.FindWithTag("CameraUI").camera;
 
 		RaycastHit hit = new RaycastHit();

@@ -116,7 +116,7 @@ public class SkaterFX : MonoBehaviour
 	/// Only one loop runs at a time, because the flag makes a second start return at once. Each
 	/// pass waits 0.2 s, so sound and trail checks run at most five times per second.
 	/// </summary>
-	public virtual IEnumerator StarUpdate () {
+	public virtual IEnumerator StartUpdate () {
 		if(updating) yield break;
 		
 		updating = true;
@@ -167,7 +167,7 @@ public class SkaterFX : MonoBehaviour
 	public virtual void StageStart () {
 		// Zero duration hides the trail at once when a stage starts.
 		StartCoroutine(HideTrail(0));
-		StartCoroutine(StarUpdate());
+		StartCoroutine(StartUpdate());
 	}
 
 	public virtual void StageFinish (){
