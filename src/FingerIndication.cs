@@ -90,7 +90,7 @@ public class FingerIndication : MonoBehaviour
 		if ( instance != null ) return;
 
 		GameObject PREFAB = (GameObject)Resources.Load("Prefabs/FingerIndication");
-		GameObject go = (GameObject)Instantiate(PREFAB);
+		Instantiate(PREFAB);
 	}
 
 	// ======================================================================

@@ -209,7 +209,7 @@ public class StageFinishScreen : MonoBehaviour{
 		GameObject src = Resources.Load("Prefabs/StageFinishScreen") as GameObject;
 		// The instantiated prefab's Awake sets the static instance, which ShowInstance relies on
 		// right after loading.
-		GameObject go = Instantiate(src) as GameObject;
+		Instantiate(src);
 	}
 	
 	public static void ShowInstance(){

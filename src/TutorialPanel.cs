@@ -64,7 +64,7 @@ public class TutorialPanel : MonoBehaviour
 		if ( instance != null ) return;
 		
 		var original = Resources.Load("Prefabs/TutorialPanel") as GameObject;
-		var clone = Object.Instantiate(original) as GameObject;
+		Object.Instantiate(original);
 	}
 
 	private void LayoutAdjustments ()
